@@ -1,0 +1,7 @@
+namespace solnetro.snomtastic.web
+{
+    public partial class actions
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}
