@@ -6,7 +6,6 @@ using System.Data;
 using System.Data.SqlClient;
 using Microsoft.ApplicationBlocks.Data;
 using solnetro.snomtastic.data;
-using shfasnomTasticData.business;
 
 namespace solnetro.snomtastic.data.business
 {

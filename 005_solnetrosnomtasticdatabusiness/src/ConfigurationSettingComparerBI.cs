@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Data.SqlClient;
 using Microsoft.ApplicationBlocks.Data;
 using solnetro.snomtastic.data;
-using shfasnomTasticData.business;
 
 namespace solnetro.snomtastic.data.business
 {
@@ -77,7 +76,7 @@ namespace solnetro.snomtastic.data.business
                     return first.Setting.CompareTo(second.Setting);
                 case ("Category"):
                     return first.Category.CompareTo(second.Category);
-                case ("SubCategory"):
+                case ("Subcategory"):
                     return first.Subcategory.CompareTo(second.Subcategory);
                 default:
                     return 0;

@@ -6,7 +6,6 @@ using System.Data;
 using System.Data.SqlClient;
 using Microsoft.ApplicationBlocks.Data;
 using solnetro.snomtastic.data;
-using shfasnomTasticData.business;
 
 namespace solnetro.snomtastic.data.business
 {
@@ -72,7 +71,7 @@ namespace solnetro.snomtastic.data.business
                     case "ParentId":
                         oi.ParentId = (dr.IsDBNull(i) ? Guid.Empty : dr.GetGuid(i));
                         break;
-                    case "IsDefault":
+                    case "SortOrder":
                         oi.SortOrder = dr.GetInt32(i);
                         break;
                     default:

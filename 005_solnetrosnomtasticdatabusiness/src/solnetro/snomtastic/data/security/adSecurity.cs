@@ -186,7 +186,7 @@ namespace solnetro.snomtastic.data.security
 
             try
             {
-                var t = de.NativeObject;
+                de.RefreshCache();
 
                 return true;
             }
@@ -238,7 +238,7 @@ namespace solnetro.snomtastic.data.security
                 
                 if (de != null)
                 {
-                    var flags = (ADS_USER_FLAG_ENUM)de.Properties["userAccountControl"].Value;
+                    var flags = (ADS_USER_FLAG_ENUM)Convert.ToInt32(de.Properties["userAccountControl"].Value);
 
                     if ((flags & ADS_USER_FLAG_ENUM.ADS_UF_PASSWD_NOTREQD) == ADS_USER_FLAG_ENUM.ADS_UF_PASSWD_NOTREQD)
                     {

@@ -1,7 +1,7 @@
 using System;
 using System.Data.SqlClient;
 
-namespace solnetro.snomtastic.admin.components
+namespace solnetro.snomtastic.data.business
 {
     /// <summary>
     /// Reads the model, firmware and optional bootloader from the space-separated parts that follow
