@@ -17,6 +17,7 @@ namespace ZenroVio
         private System.Windows.Forms.CheckBox _chkEnableCaching;
         private System.Windows.Forms.Label _lblCacheDuration;
         private System.Windows.Forms.NumericUpDown _udCacheDuration;
+        private System.Windows.Forms.Button _btnOK;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -49,6 +50,7 @@ namespace ZenroVio
             _chkEnableCaching = new System.Windows.Forms.CheckBox();
             _lblCacheDuration = new System.Windows.Forms.Label();
             _udCacheDuration = new System.Windows.Forms.NumericUpDown();
+            _btnOK = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(_imgBanner)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(_udCacheDuration)).BeginInit();
             this.SuspendLayout();
@@ -157,11 +159,22 @@ namespace ZenroVio
             0,
             0});
             // 
+            // _btnOK
+            // 
+            _btnOK.Location = new System.Drawing.Point(187, 211);
+            _btnOK.Name = "_btnOK";
+            _btnOK.Size = new System.Drawing.Size(75, 23);
+            _btnOK.TabIndex = 12;
+            _btnOK.Text = "OK";
+            _btnOK.UseVisualStyleBackColor = true;
+            _btnOK.Click += new System.EventHandler(this._btnOK_Click);
+            // 
             // ConfigurationForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(274, 246);
+            this.Controls.Add(_btnOK);
             this.Controls.Add(_udCacheDuration);
             this.Controls.Add(_lblCacheDuration);
             this.Controls.Add(_chkEnableCaching);
