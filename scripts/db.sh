@@ -9,7 +9,7 @@ SOCK="$DIR/mysqld.sock"
 mkdir -p "$DIR"
 
 if [ -f "$DIR/mysqld.pid" ] && kill -0 "$(cat "$DIR/mysqld.pid")" 2>/dev/null; then
-  mariadb-admin --no-defaults --socket="$SOCK" -uroot shutdown
+  mariadb-admin --no-defaults --socket="$SOCK" -uroot shutdown 2> /dev/null || true
 fi
 if [ ! -d "$DIR/data/mysql" ]; then
   mariadb-install-db --no-defaults --datadir="$DIR/data" --user="$(id -un)" --auth-root-authentication-method=normal \
