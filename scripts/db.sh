@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts a private MariaDB on 127.0.0.1:3307 with its data under $RUN_DIR/mariadb (stopping the one a
-# previous run left), then recreates the database and user snomtastic and loads the schema from 005.
+# previous run left); on the first start it creates the database and user snomtastic and loads the schema
+# and seed rows from 005 (delete $RUN_DIR/mariadb to start again from them).
 # The programs connect with: Server=127.0.0.1;Port=3307;Database=snomtastic;User ID=snomtastic;Password=snomtastic
 set -euo pipefail
 cd "$(dirname "$0")/.."
@@ -24,10 +25,9 @@ for _ in $(seq 60); do
   sleep 1
 done
 sql() { mariadb --no-defaults --socket="$SOCK" -uroot "$@"; }
+[ -d "$DIR/data/snomtastic" ] && { echo "MariaDB on 127.0.0.1:3307, database snomtastic kept"; exit 0; }
 sql <<'SQL'
-DROP DATABASE IF EXISTS snomtastic;
 CREATE DATABASE snomtastic;
-DROP USER IF EXISTS 'snomtastic'@'127.0.0.1';
 CREATE USER 'snomtastic'@'127.0.0.1' IDENTIFIED BY 'snomtastic';
 GRANT ALL ON snomtastic.* TO 'snomtastic'@'127.0.0.1';
 SQL
