@@ -100,7 +100,7 @@ namespace solnetro.snomtastic.web
                     }
                     else if (pi.ReRegisterCount == 0)
                     {
-                        SendPhoneCommand(PhoneCommand.CommandType.Resync);
+                        SendPhoneCommand(PhoneCommand.CommandType.Reregister);
                         pi.ReRegisterCount = 1;
                         pi.FirstFailedDate = DateTime.Now;
                         LogPhoneEvent("Action: Registration Failed (First)", "Information");
@@ -136,7 +136,7 @@ namespace solnetro.snomtastic.web
                             }
                             else
                             {
-                                SendPhoneCommand(PhoneCommand.CommandType.Resync);
+                                SendPhoneCommand(PhoneCommand.CommandType.Reregister);
                                 pi.ReRegisterCount = pi.ReRegisterCount + 1;
                                 LogPhoneEvent("Action: Registration Failed (Try Auto Re-Register)", "Information");
                             }
