@@ -316,7 +316,13 @@ namespace solnetro.snomtastic.systray
             {
 
                 userName = WindowsIdentity.GetCurrent().Name;
-                userSID = WindowsIdentity.GetCurrent().User.ToString();
+                try { userSID = WindowsIdentity.GetCurrent().User.ToString(); }
+                catch (NotImplementedException)
+                {
+                    // No Windows sign-in (Mono): the tray's own key stands in for the user's name and SID.
+                    userName = (String)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\SOLNETRO\Snomtastic", "UserName", null) ?? userName;
+                    userSID = (String)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\SOLNETRO\Snomtastic", "UserSID", null);
+                }
             }
 
         }
@@ -562,7 +568,7 @@ namespace solnetro.snomtastic.systray
 
             tsPhone.TextItems = arrText;
 
-            if (tbMain.TaskbarState == eTaskbarState.Hidden)
+            if (tbMain.TaskbarState == TaskbarNotifier.TaskbarStates.hidden)
             {
 
                 tbMain.Show( 2500/10, 3000, 2500/10);
