@@ -6,3 +6,6 @@ cd "$(dirname "$0")/.."
 export RUN_DIR="$PWD/.run"
 mkdir -p "$RUN_DIR"
 bash scripts/db.sh
+bash scripts/ad.sh
+bash scripts/phone.sh
+bash scripts/web.sh
