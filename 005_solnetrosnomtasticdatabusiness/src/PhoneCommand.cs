@@ -107,19 +107,19 @@ namespace solnetro.snomtastic.data.business
                 // This will try and run response 3 times, catching an error only after the 3rd try
                 try
                 {
-                    WebResponse r = request.GetResponse();
+                    WebResponse r = request.GetResponse(); r.Close();
                 }
                 catch
                 {
                     try
                     {
-                        WebResponse r = request.GetResponse();
+                        WebResponse r = request.GetResponse(); r.Close();
                     }
                     catch
                     {
                         try
                         {
-                            WebResponse r = request.GetResponse();
+                            WebResponse r = request.GetResponse(); r.Close();
                         }
                         catch (Exception ex)
                         {
