@@ -26,6 +26,8 @@ namespace solnetro.snomtastic.admin.components {
         public Guid ItemId { get; set; }
         public Guid ParentId { get; set; }
 
+        public NavEventArgs(string controlName) : this(controlName, Guid.Empty) { }
+
         public NavEventArgs(string controlName, Guid itemId) {
             ControlName = controlName;
             ItemId = itemId;

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Telerik.Web.UI;
-using solnetro.snomtastic.admin.common;
 using solnetro.snomtastic.admin.components;
 
 namespace solnetro.snomtastic.admin.controls

@@ -8,9 +8,7 @@ using System.Web.UI.HtmlControls;
 using System.DirectoryServices;
 using Telerik.Web.UI;
 using solnetro.snomtastic.data;
-using solnetro.snomtastic.data.common;
 using solnetro.snomtastic.data.business;
-using solnetro.snomtastic.admin.common;
 using solnetro.snomtastic.admin.components;
 
 namespace solnetro.snomtastic.admin.editcontrols

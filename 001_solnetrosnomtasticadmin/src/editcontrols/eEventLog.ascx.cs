@@ -7,9 +7,7 @@ using System.Web.UI.HtmlControls;
 using System.DirectoryServices;
 
 using solnetro.snomtastic.data;
-using solnetro.snomtastic.data.common;
 using solnetro.snomtastic.data.business;
-using solnetro.snomtastic.admin.common;
 using solnetro.snomtastic.admin.components;
 using Telerik.Web.UI;
 

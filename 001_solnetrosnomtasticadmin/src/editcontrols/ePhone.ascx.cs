@@ -18,10 +18,6 @@ namespace solnetro.snomtastic.admin.editcontrols
 {
     public partial class ePhone : EditBase
     {
-        /// <summary>
-        /// Holds dbPass, which SendPhoneCommand overwrites with its decrypted form on this
-        /// instance.
-        /// </summary>
         public AppConfig ac = new AppConfig();
 
         #region Properties
@@ -226,19 +222,6 @@ namespace solnetro.snomtastic.admin.editcontrols
 
         private void SendPhoneCommand(PhoneCommand.CommandType cmd, bool resetPassword)
         {
-            RijndaelEnhanced rijndael = new RijndaelEnhanced();
-            // Decryption failures are swallowed, so dbPass stays as read.
-            if (ac.dbPass.Length > 0)
-            {
-                try
-                {
-                    ac.dbPass = rijndael.DecryptFromBase64String(ac.dbPass);
-                }
-                catch
-                {
-                }
-            }
-
             PhoneController pc = new PhoneController();
             PhoneInfo pi = pc.SelectPhone(this.ActiveItemId);
 
@@ -279,15 +262,15 @@ namespace solnetro.snomtastic.admin.editcontrols
                     this.DeleteItem();
                     break;
                 case "Register":
-                    SendPhoneCommand(PhoneCommand.CommandType.RegisterLine);
+                    SendPhoneCommand(PhoneCommand.CommandType.Reregister);
                     break;
                 case "Reboot":
-                    SendPhoneCommand(PhoneCommand.CommandType.RebootPhone);
+                    SendPhoneCommand(PhoneCommand.CommandType.Reboot);
                     // Reboot and reset leave the screen; Register stays on it.
                     this.RaiseNavEvent(this, new NavEventArgs("ePhones", this.ActiveItemId));
                     break;
                 case "Reset":
-                    SendPhoneCommand(PhoneCommand.CommandType.FactoryReset, true);
+                    SendPhoneCommand(PhoneCommand.CommandType.Reset, true);
                     this.RaiseNavEvent(this, new NavEventArgs("ePhones", this.ActiveItemId));
                     break;
                 case "Return":

@@ -127,13 +127,13 @@ namespace solnetro.snomtastic.admin.editcontrols
                     RaiseNavEvent(this, new NavEventArgs("ePhones"));
                     break;
                 case "Reboot":
-                    SendPhoneCommand(PhoneCommand.CommandType.REBOOT);
+                    SendPhoneCommand(PhoneCommand.CommandType.Reboot);
                     // The list reloads at once, so it can show phone states from before the
                     // commands finish.
                     RaiseNavEvent(this, new NavEventArgs("ePhones"));
                     break;
                 case "Register":
-                    SendPhoneCommand(PhoneCommand.CommandType.RE_REGISTER);
+                    SendPhoneCommand(PhoneCommand.CommandType.Reregister);
                     RaiseNavEvent(this, new NavEventArgs("ePhones"));
                     break;
             }

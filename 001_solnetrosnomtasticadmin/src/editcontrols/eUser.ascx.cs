@@ -7,7 +7,6 @@ using solnetro.snomtastic.admin.components;
 using System.Collections.Generic;
 using System.DirectoryServices;
 using solnetro.snomtastic.data.business;
-using solnetro.snomtastic.data.vsm;
 using solnetro.snomtastic.data.security;
 using Telerik.Web.UI;
 

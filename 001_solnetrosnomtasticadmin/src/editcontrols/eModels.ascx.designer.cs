@@ -1,0 +1,7 @@
+namespace solnetro.snomtastic.admin.editcontrols
+{
+    public partial class eModels
+    {
+        protected global::Telerik.Web.UI.RadGrid rgListItems;
+    }
+}
