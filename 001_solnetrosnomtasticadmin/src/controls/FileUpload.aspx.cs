@@ -13,8 +13,8 @@ namespace solnetro.snomtastic.admin.controls
 	{
         public string FilePath
         {
-            // Uploads go to the firmware folder two levels above this page.
-            get { return Server.MapPath("../../firmware/"); }
+            // Uploads go to the application's firmware folder, a link to the site's /firmware/ folder.
+            get { return Server.MapPath("~/firmware/"); }
         }
 
         protected void Page_Load(object sender, EventArgs e)

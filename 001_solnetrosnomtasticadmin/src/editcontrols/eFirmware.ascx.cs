@@ -21,9 +21,9 @@ namespace solnetro.snomtastic.admin.editcontrols
     {
         public string FilePath
         {
-            // Uploaded firmware files are listed from the firmware folder one level above this
-            // control's page.
-            get { return Server.MapPath("../firmware"); }
+            // Uploaded firmware files are listed from the application's firmware folder, a link to
+            // the site's /firmware/ folder.
+            get { return Server.MapPath("~/firmware"); }
         }
         public bool IsNewItem 
         {
