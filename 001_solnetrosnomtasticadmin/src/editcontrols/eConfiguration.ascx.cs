@@ -163,7 +163,7 @@ namespace solnetro.snomtastic.admin.editcontrols {
                 actions.Add(new ActionInfo("Copy", "Copy Configuration", "~/images/icons/copy.png", string.Empty, true, false));
                 // Delete is offered only for an existing item, since a new one has nothing to
                 // remove.
-                actions.Add(new ActionInfo("Delete", "Delete Configuration", "~/images/icons/delete.png", "Deleting this setting will also remove it from any configurations. Are you sure you wish to delete this setting?", !IsNewItem));
+                actions.Add(new ActionInfo("Delete", "Delete Configuration", "~/images/icons/delete.png", "Are you sure you wish to delete this configuration?", !IsNewItem));
                 actions.Add(new ActionInfo("Return", "Return", "~/images/icons/undo.png"));
                 return actions;
             }

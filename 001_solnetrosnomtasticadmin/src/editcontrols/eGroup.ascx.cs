@@ -185,7 +185,7 @@ namespace solnetro.snomtastic.admin.editcontrols
             {
                 List<ActionInfo> gi = new List<ActionInfo>();
                 gi.Add(new ActionInfo("Save", "Save Changes", "~/images/icons/save.png", "", true, true));
-                gi.Add(new ActionInfo("Delete", "Delete Group", "~/images/icons/delete.png", "Are you sure you want to delete this user", IsNewItem == false));
+                gi.Add(new ActionInfo("Delete", "Delete Group", "~/images/icons/delete.png", "Are you sure you want to delete this group", IsNewItem == false));
                 gi.Add(new ActionInfo("Return", "Return", "~/images/icons/undo.png"));
                 return gi;
             }

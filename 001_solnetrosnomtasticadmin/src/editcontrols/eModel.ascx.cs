@@ -88,12 +88,13 @@ namespace solnetro.snomtastic.admin.editcontrols
                 }
                 ci.Name = txtName.Text;
                 ci.ErrorMessage = txtErrorMessage.Text;
-                // When "<None>" is picked, ConfigurationId is left unchanged rather than cleared,
-                // so an existing model keeps its previous configuration.
+                // "<None>" (index 0) clears the configuration.
                 if (ddConfiguration.SelectedIndex > 0)
                 {
                     ci.ConfigurationId = new Guid(ddConfiguration.SelectedValue);
                 }
+                else
+                    ci.ConfigurationId = new Guid();
 
                 if (IsNewItem)
                 {

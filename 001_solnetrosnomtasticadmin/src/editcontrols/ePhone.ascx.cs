@@ -83,7 +83,7 @@ namespace solnetro.snomtastic.admin.editcontrols
                 this.txtMacAddress.Text = pi.MacAddress;
                 // MAC is URL-encoded then JavaScript-encoded because it sits inside a quoted
                 // window.open argument.
-                this.btnConfig.OnClientClick = "window.open('../phone/settings/settings.aspx?mac=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(pi.MacAddress)) + "', 'ConfigWindow')";
+                this.btnConfig.OnClientClick = "window.open('../phone/settings.aspx?mac=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(pi.MacAddress)) + "', 'ConfigWindow')";
                 this.txtUserAgent.Text = pi.UserAgent;
                 this.chkRegistrationFailed.Checked = pi.RegistrationFailed;
                 this.txtSerialNumber.Text = pi.SerialNumber;
@@ -190,6 +190,7 @@ namespace solnetro.snomtastic.admin.editcontrols
 
                 if (this.IsNewItem)
                 {
+                    pi.MacAddress = this.txtMacAddress.Text;
                     pi.CreatedDate = DateTime.UtcNow;
                     // A new phone gets empty model, firmware and boot loader strings.
                     pi.Model = "";

@@ -126,6 +126,9 @@ namespace solnetro.snomtastic.admin.editcontrols
                 case "Refresh":
                     RaiseNavEvent(this, new NavEventArgs("ePhones"));
                     break;
+                case "Add":
+                    RaiseNavEvent(this, new NavEventArgs("ePhone", Guid.Empty));
+                    break;
                 case "Reboot":
                     SendPhoneCommand(PhoneCommand.CommandType.Reboot);
                     // The list reloads at once, so it can show phone states from before the
@@ -148,6 +151,7 @@ namespace solnetro.snomtastic.admin.editcontrols
             {
                 List<ActionInfo> l = new List<ActionInfo>();
                 l.Add(new ActionInfo("Refresh", "Refresh Phone List", "~/images/icons/refresh.png"));
+                l.Add(new ActionInfo("Add", "Add Phone", "~/images/icons/add.png"));
                 l.Add(new ActionInfo("Register", "Re-Register Selected", "~/images/icons/user.png"));
                 l.Add(new ActionInfo("Reboot", "Reboot Selected", "~/images/icons/reboot.png", "Are you sure you wish to reboot the selected phones?", true));
                 return l;

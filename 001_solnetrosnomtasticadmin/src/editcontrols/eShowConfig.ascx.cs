@@ -73,7 +73,7 @@ namespace solnetro.snomtastic.admin.editcontrols
 
             if (e.CommandName == "Edit")
             {
-                RaiseNavEvent(this, new NavEventArgs("ePhone"));
+                RaiseNavEvent(this, new NavEventArgs("ePhone", SelectedItemId));
             }
         }
         #endregion

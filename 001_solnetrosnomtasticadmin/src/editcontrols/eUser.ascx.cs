@@ -227,19 +227,12 @@ namespace solnetro.snomtastic.admin.editcontrols
                 if (txtPassword.Text != string.Empty)
                 {
                     userInfo.Password = re.Encrypt(txtPassword.Text);
+                    userInfo.PasswordUpdate = DateTime.UtcNow;
                 }
 
                 if (IsNewItem)
                 {
                     userInfo.CreatedDate = DateTime.UtcNow;
-
-                    // The password date is set only on insert; an update that changes the password
-                    // leaves it as it was.
-                    if (userInfo.Password != string.Empty)
-                    {
-                        userInfo.PasswordUpdate = DateTime.UtcNow;
-                    }
-
                     userController.InsertUser(userInfo);
                 }
                 else
