@@ -33,7 +33,9 @@ namespace solnetro.snomtastic.systray.components
                 // A fresh list each pass, so handles from an earlier enumeration are never hidden
                 // again or double counted.
                 this.WindowHandles = new List<IntPtr>();
-                this.EnumCommunicatorWindows();
+                // Without User32 (Mono) there are no Communicator pop-ups to hide: the thread ends.
+                try { this.EnumCommunicatorWindows(); }
+                catch (TypeLoadException) { return; }
                 if (this.HideFoundWindows())
                 {
                     bCompleted = true;
