@@ -33,9 +33,7 @@ namespace solnetro.snomtastic.systray.components
                 // A fresh list each pass, so handles from an earlier enumeration are never hidden
                 // again or double counted.
                 this.WindowHandles = new List<IntPtr>();
-                // Without User32 (Mono) there are no Communicator pop-ups to hide: the thread ends.
-                try { this.EnumCommunicatorWindows(); }
-                catch (TypeLoadException) { return; }
+                this.EnumCommunicatorWindows();
                 if (this.HideFoundWindows())
                 {
                     bCompleted = true;
