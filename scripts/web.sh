@@ -2,6 +2,8 @@
 # Starts the web host (stopping the one a previous run left): Debian's fastcgi-mono-server4 on 127.0.0.1:9000
 # serving the ASP.NET applications in APPS, behind nginx on 127.0.0.1:8080 (AppConfig siteRoot), which also serves
 # /firmware/ as static files from $RUN_DIR/firmware/. State and logs under $RUN_DIR/web.
+# A loop (its process group in fastcgi-loop.pid) starts fastcgi-mono-server4 again whenever it ends: Mono's directory
+# client can bring it down when the garbage collector finalizes a connection. fastcgi.log keeps what each run printed.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 RUN_DIR="${RUN_DIR:-$PWD/.run}"
@@ -10,16 +12,28 @@ APPS="/phone:$PWD/006_solnetrosnomtastic/phone,/admin:$PWD/001_solnetrosnomtasti
 export MONO_IOMAP=all
 mkdir -p "$DIR" "$RUN_DIR/firmware"
 
-for p in fastcgi nginx; do
+# Each is stopped with its process group: the loop with its server, a server started before the loop, nginx.
+for p in fastcgi-loop fastcgi nginx; do
   pid=$(cat "$DIR/$p.pid" 2> /dev/null || true)
-  if [ -n "$pid" ] && kill "$pid" 2> /dev/null; then
-    while kill -0 "$pid" 2> /dev/null; do sleep 0.2; done
+  if [ -n "$pid" ] && kill -- "-$pid" 2> /dev/null; then
+    while kill -0 -- "-$pid" 2> /dev/null; do sleep 0.2; done
   fi
 done
 
-setsid fastcgi-mono-server4 --applications="$APPS" --socket=tcp:127.0.0.1:9000 \
-  < /dev/null > "$DIR/fastcgi.log" 2>&1 &
-echo $! > "$DIR/fastcgi.pid"
+: > "$DIR/fastcgi.log"
+set -m
+(
+  set +e
+  while :; do
+    fastcgi-mono-server4 --applications="$APPS" --socket=tcp:127.0.0.1:9000 < /dev/null >> "$DIR/fastcgi.log" 2>&1 &
+    echo $! > "$DIR/fastcgi.pid"
+    wait $!
+    echo "fastcgi-mono-server4 ended with exit code $? at $(date '+%F %T'); starting it again" >> "$DIR/fastcgi.log"
+    sleep 1
+  done
+) < /dev/null > /dev/null 2>&1 &
+echo $! > "$DIR/fastcgi-loop.pid"
+set +m
 
 cat > "$DIR/nginx.conf" <<CONF
 pid $DIR/nginx.pid;
