@@ -24,6 +24,7 @@ done
 set -m
 (
   set +e
+  cd "$DIR"  # where Mono writes its mono_crash.*.json
   while :; do
     fastcgi-mono-server4 --applications="$APPS" --socket=tcp:127.0.0.1:9000 < /dev/null >> "$DIR/fastcgi.log" 2>&1 &
     echo $! > "$DIR/fastcgi.pid"
