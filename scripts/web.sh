@@ -20,19 +20,18 @@ for p in fastcgi-loop fastcgi nginx; do
   fi
 done
 
-: > "$DIR/fastcgi.log"
 set -m
 (
   set +e
   cd "$DIR"  # where Mono writes its mono_crash.*.json
   while :; do
-    fastcgi-mono-server4 --applications="$APPS" --socket=tcp:127.0.0.1:9000 < /dev/null >> "$DIR/fastcgi.log" 2>&1 &
+    fastcgi-mono-server4 --applications="$APPS" --socket=tcp:127.0.0.1:9000 &
     echo $! > "$DIR/fastcgi.pid"
     wait $!
-    echo "fastcgi-mono-server4 ended with exit code $? at $(date '+%F %T'); starting it again" >> "$DIR/fastcgi.log"
+    echo "fastcgi-mono-server4 ended with exit code $? at $(date '+%F %T'); starting it again"
     sleep 1
   done
-) < /dev/null > /dev/null 2>&1 &
+) < /dev/null > "$DIR/fastcgi.log" 2>&1 &
 echo $! > "$DIR/fastcgi-loop.pid"
 set +m
 
