@@ -83,7 +83,7 @@ namespace Admin.Tests
         public void Phones_QuickFilter_RebootAndReregisterReachTheSelectedPhones()
         {
             string mac = "0004AD" + tag.ToUpper(), other = "0004AE" + tag.ToUpper();
-            Guid phone = NewPhone(mac, Guid.Empty), second = NewPhone(other, Guid.Empty);
+            Guid phone = NewPhone(mac, Guid.Empty), second = NewPhone(other, Guid.Empty), added = Guid.Empty;
             try
             {
                 var site = new Site().Get();
@@ -96,8 +96,17 @@ namespace Admin.Tests
                 AssertPhoneGets(seen, Reboot);
                 site.Act("Register", "ePhones$rgListItems", site.Row(mac));
                 AssertPhoneGets(seen, Reregister);
+
+                // a phone added meanwhile, listed before the selected one, at an address no phone answers
+                added = NewPhone("0004AC" + tag.ToUpper(), Guid.Empty);
+                PhoneInfo p = pc.SelectPhone(added);
+                p.IpAddress = "127.0.0.2";
+                pc.UpdatePhone(p);
+                seen = PhoneRequests();
+                site.Act("Reboot", "ePhones$rgListItems", site.Row(mac));
+                AssertPhoneGets(seen, Reboot);
             }
-            finally { pc.DeletePhone(phone); pc.DeletePhone(second); }
+            finally { pc.DeletePhone(phone); pc.DeletePhone(second); pc.DeletePhone(added); }
         }
 
         [Fact]
@@ -194,6 +203,7 @@ namespace Admin.Tests
                 UserInfo u = uc.SelectUsers().Single(x => x.GroupId == group);
                 Assert.Equal("bob@example.test", u.UserName);
                 Assert.Equal("Bob-Passw0rd", re.Decrypt(u.Password));
+                uc.InsertUser(new UserInfo(group, "alice@example.test", "", DateTime.MinValue, DateTime.MinValue, DateTime.UtcNow, DateTime.UtcNow, DateTime.MinValue));
                 site.Act("Edit", "eUsers$rgListItems", site.Row("bob@example.test"));
                 Assert.Equal(u.UserId.ToString(), site.Form()["eUser$hfItemId"]);
                 site.Act("Save", "eUser$txtPassword", "New-Passw0rd");
@@ -247,10 +257,12 @@ namespace Admin.Tests
                 Assert.Contains("delete this group", site.Html);
                 site.Act("Save", "eGroup$txtName", name + "x", "eGroup$ddConfiguration", "0");
                 Assert.Equal(Guid.Empty, gc.SelectGroup(g.GroupId).ConfigurationId);
+                Guid added = gc.InsertGroup(new GroupInfo(Guid.Empty, name));
                 site.Act("Delete", "eGroups$rgListItems", site.Row(name + "x"));
                 Assert.Null(gc.SelectGroup(g.GroupId));
+                Assert.NotNull(gc.SelectGroup(added));
             }
-            finally { gc.DeleteGroup(g.GroupId); }
+            finally { foreach (GroupInfo x in gc.SelectGroups().Where(x => x.Name.StartsWith(name))) gc.DeleteGroup(x.GroupId); }
         }
 
         [Fact]
@@ -268,14 +280,16 @@ namespace Admin.Tests
             site.Act("Save", "eSubnet$ddConfigurations", site.Option("eSubnet$ddConfigurations", "Default"));
             var subnets = new SubnetController();
             SubnetInfo s = subnets.SelectSubnets().Single(x => x.IP == "192.168.1.77");
+            Guid added = subnets.InsertSubnet(new SubnetInfo { IP = "192.168.1.1", Mask = s.Mask, StartIP = "192.168.1.1", EndIP = "192.168.1.30", StartInt = s.StartInt - 64, EndInt = s.EndInt - 64 });
             try
             {
                 Assert.Equal(new[] { "255.255.255.224", "192.168.1.65", "192.168.1.94" }, new[] { s.Mask, s.StartIP, s.EndIP });
                 Assert.Equal(defaults, s.ConfigurationId);
                 site.Post("eSubnets$rgListItems", "Edit$" + site.Row("192.168.1.77")).Act("Delete");
                 Assert.Null(subnets.SelectSubnet(s.SubnetId));
+                Assert.NotNull(subnets.SelectSubnet(added));
             }
-            finally { subnets.DeleteSubnet(s.SubnetId); }
+            finally { subnets.DeleteSubnet(s.SubnetId); subnets.DeleteSubnet(added); }
         }
 
         [Fact]
@@ -286,6 +300,7 @@ namespace Admin.Tests
             site.Act("Save", "eModel$txtName", name, "eModel$ddConfiguration", site.Option("eModel$ddConfiguration", "Default"));
             ModelInfo m = mc.SelectModels().Single(x => x.Name == name);
             Guid firmware = fc.InsertFirmware(new FirmwareInfo(m.ModelId, Guid.Empty, "v" + tag, "", "", Guid.Empty, false, ""));
+            Guid added = mc.InsertModel(new ModelInfo { Name = "A model " + tag, ErrorMessage = "" });
             try
             {
                 Assert.Equal(defaults, m.ConfigurationId);
@@ -295,7 +310,7 @@ namespace Admin.Tests
                 Assert.Null(mc.SelectModel(m.ModelId));
                 Assert.Null(fc.SelectFirmware(firmware));
             }
-            finally { fc.DeleteFirmware(firmware); mc.DeleteModel(m.ModelId); }
+            finally { fc.DeleteFirmware(firmware); mc.DeleteModel(m.ModelId); mc.DeleteModel(added); }
         }
 
         [Fact]
@@ -317,7 +332,9 @@ namespace Admin.Tests
                 Assert.Equal(new[] { "1-" + tag, "2-" + tag }, fw.Select(f => f.Version));
                 Assert.Equal(file, fw[1].FileUrl);
                 Assert.Equal(fw[0].FirmwareId, fw[1].UpgardeTo);
-                site.Node("Firmware").Post("eFirmwares$rgListItems", "EditItem$" + site.Row("2-" + tag));
+                site.Node("Firmware");
+                fc.InsertFirmware(new FirmwareInfo(model, Guid.Empty, "1z-" + tag, "", "", Guid.Empty, false, ""));
+                site.Post("eFirmwares$rgListItems", "EditItem$" + site.Row("2-" + tag));
                 Assert.Contains("Firmware - 2-" + tag, site.Text);
                 site.Act("Delete");
                 Assert.Null(fc.SelectFirmware(fw[1].FirmwareId));
@@ -337,6 +354,7 @@ namespace Admin.Tests
             Guid setting = sc.InsertSetting(new SettingInfo(Guid.Empty, Guid.Empty, "s_" + tag, 0, false));
             var site = new Site().Get().Node("Configurations").Act("Add").Act("Save", "eConfiguration$txtName", name);
             Guid config = cc.SelectConfigurations().Single(c => c.Name == name).ConfigurationId, copy = Guid.Empty;
+            Guid added = cc.InsertConfiguration(new ConfigurationInfo("A config " + tag, "", false));
             try
             {
                 csc.InsertConfigurationSetting(new ConfigurationSettingInfo(config, setting, true, "", "v" + tag, "", ""));
@@ -363,7 +381,7 @@ namespace Admin.Tests
             }
             finally
             {
-                foreach (Guid c in new[] { config, copy }) { csc.DeleteConfigurationSetting(c, setting); cc.DeleteConfiguration(c); }
+                foreach (Guid c in new[] { config, copy, added }) { csc.DeleteConfigurationSetting(c, setting); cc.DeleteConfiguration(c); }
                 sc.DeleteSetting(setting);
             }
         }
@@ -373,11 +391,12 @@ namespace Admin.Tests
         {
             Guid config = cc.InsertConfiguration(new ConfigurationInfo("Config " + tag, "", false));
             Guid plain = sc.InsertSetting(new SettingInfo(Guid.Empty, Guid.Empty, "p_" + tag, 0, false));
-            Guid secret = sc.InsertSetting(new SettingInfo(Guid.Empty, Guid.Empty, "e_" + tag, 0, true));
+            Guid secret = sc.InsertSetting(new SettingInfo(Guid.Empty, Guid.Empty, "e_" + tag, 0, true)), added = Guid.Empty;
             try
             {
                 var site = new Site().Get().Node("Configurations");
                 site.Act("Settings", "eConfigurations$rgListItems", site.Row("Config " + tag));
+                added = sc.InsertSetting(new SettingInfo(Guid.Empty, Guid.Empty, "a_" + tag, 0, false));
                 site.Act("Edit", "eConfigurationSettings$rgListItems", site.Row("p_" + tag));
                 site.Act("Save", "eConfigurationSetting$txtValue", "v1", "eConfigurationSetting$chkActive", "on", "eConfigurationSetting$ddPermissionFlag", site.Option("eConfigurationSetting$ddPermissionFlag", "!"));
                 ConfigurationSettingInfo v = csc.SelectConfigurationSetting(config, plain);
@@ -394,7 +413,7 @@ namespace Admin.Tests
             }
             finally
             {
-                foreach (Guid s in new[] { plain, secret }) { csc.DeleteConfigurationSetting(config, s); sc.DeleteSetting(s); }
+                foreach (Guid s in new[] { plain, secret, added }) { csc.DeleteConfigurationSetting(config, s); sc.DeleteSetting(s); }
                 cc.DeleteConfiguration(config);
             }
         }
@@ -414,7 +433,9 @@ namespace Admin.Tests
                 Assert.Equal(new object[] { "n_" + tag, 4, true, identity }, new object[] { s.Name, s.SettingIndex, s.Encrypted, s.CategoryId });
                 Assert.Contains("n_" + tag, site.Node("Identity").Text);
                 Assert.DoesNotContain("n_" + tag, site.Node("Line").Text);
-                site.Node("Sub " + tag).Post("eSettings$rgListItems", "Edit$" + site.Row("n_" + tag)).Act("Save", "eSetting$txtName", "m_" + tag);
+                site.Node("Sub " + tag);
+                sc.InsertSetting(new SettingInfo(identity, sub, "a_" + tag, 0, false));
+                site.Post("eSettings$rgListItems", "Edit$" + site.Row("n_" + tag)).Act("Save", "eSetting$txtName", "m_" + tag);
                 Assert.Equal("m_" + tag, sc.SelectSetting(s.SettingId).Name);
                 site.Node("Sub " + tag).Act("Delete", "eSettings$rgListItems", site.Row("m_" + tag));
                 Assert.Null(sc.SelectSetting(s.SettingId));
@@ -436,6 +457,7 @@ namespace Admin.Tests
             {
                 new EventLog().LogEvent(phone, user, mac, "127.0.0.1", "snom", "Admin test", message, "Information");
                 var site = new Site().Get().Node("Event Log");
+                events.InsertEventLog(new EventLogInfo(phone, user, "0004B2" + tag.ToUpper(), "127.0.0.1", "snom", "Admin test", message, "Information", DateTime.UtcNow.AddMinutes(1)));
                 site.Act("Details", "eEventLog$rgListItems", site.Row(message));
                 Assert.Contains("[" + mac + "]", site.Text);
                 Assert.Contains("[bob@example.test]", site.Text);

@@ -45,9 +45,9 @@ namespace solnetro.snomtastic.admin.editcontrols
             if (ItemId != Guid.Empty) ActiveItemId = ItemId;
 
             rgListItems.ItemCommand += new GridCommandEventHandler(rgListItems_ItemCommand);
-            // Binding in Init, after ActiveItemId is set, lets grid commands on postback find the
-            // same rows.
-            BindGridItems();
+            // Bound only when the screen is opened for a configuration; a postback keeps the rows
+            // the user saw, so grid commands reach the setting selected.
+            if (ItemId != Guid.Empty) BindGridItems();
             ScriptManager.RegisterClientScriptBlock(this, typeof(EditBase), "ClientEvents", solnetro.snomtastic.data.common.DblClickScript, true); 
         }
 

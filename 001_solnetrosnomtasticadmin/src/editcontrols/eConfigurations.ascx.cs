@@ -15,9 +15,9 @@ namespace solnetro.snomtastic.admin.editcontrols {
         protected RadGrid rgListItems;
 
         protected void Page_Load(object sender, EventArgs e) {
-            // Rebinds on every load, postbacks included, so the grid reflects inserts and deletes
-            // made by other actions before it renders.
-            BindGridItems();
+            // Bound when the screen opens; a postback keeps the rows shown, so an action reaches
+            // the configuration selected.
+            if (rgListItems.Items.Count == 0) BindGridItems();
         }
 
         protected void Page_Init(object sender, EventArgs e) {

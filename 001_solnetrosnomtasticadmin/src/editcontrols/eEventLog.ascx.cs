@@ -28,9 +28,9 @@ namespace solnetro.snomtastic.admin.editcontrols
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            // Rebinding on every load keeps the log current and gives postback grid commands rows
-            // to act on.
-            BindGridItems();
+            // Bound when the screen opens (Refresh opens it again); a postback keeps the rows
+            // shown, so an action reaches the entry selected.
+            if (rgListItems.Items.Count == 0) BindGridItems();
         }
 
         protected void Page_Init(object sender, EventArgs e)
@@ -44,9 +44,8 @@ namespace solnetro.snomtastic.admin.editcontrols
             if (e.CommandName == RadGrid.EditCommandName)
             {
                 e.Canceled = true;
-                // DataItem can be null on postback, which would throw here; the other actions read
-                // the selected key instead.
-                Guid eventLogId = (e.Item.DataItem as EventLogInfo).EventLogId;
+                // Rows kept from the page carry no DataItem, so the id is read from the data key.
+                Guid eventLogId = new Guid(rgListItems.Items[e.Item.ItemIndex].GetDataKeyValue("EventLogId").ToString());
                 RaiseNavEvent(this, new NavEventArgs("eEventLogItem", eventLogId));
             }
         }

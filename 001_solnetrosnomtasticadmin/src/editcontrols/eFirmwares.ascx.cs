@@ -18,7 +18,9 @@ namespace solnetro.snomtastic.admin.editcontrols
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            BindGridItems();
+            // Bound when the screen opens; a postback keeps the rows shown, so an action reaches
+            // the firmware selected.
+            if (rgListItems.Items.Count == 0) BindGridItems();
         }
 
         protected void Page_Init(object sender, EventArgs e)

@@ -18,12 +18,12 @@ namespace solnetro.snomtastic.admin.editcontrols
     public partial class eGroups : solnetro.snomtastic.admin.components.EditBase
     {
         /// <summary>
-        /// The grid is rebound on every request, including postbacks, so changes made elsewhere
-        /// show up at once.
+        /// The grid is bound when the screen opens; a postback keeps the rows the user saw, so an
+        /// action reaches the group selected.
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
-            BindGridItems();
+            if (rgListItems.Items.Count == 0) BindGridItems();
         }
 
         protected void Page_Init(object sender, EventArgs e)

@@ -15,12 +15,12 @@ namespace solnetro.snomtastic.admin.editcontrols
     public partial class eModels : EditBase
     {
         /// <summary>
-        /// The grid is rebound on every request, postbacks included, so grid commands find their
-        /// rows.
+        /// The grid is bound when the screen opens; a postback keeps the rows the user saw, so an
+        /// action reaches the model selected.
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
-            BindGridItems();
+            if (rgListItems.Items.Count == 0) BindGridItems();
         }
 
         protected void Page_Init(object sender, EventArgs e)

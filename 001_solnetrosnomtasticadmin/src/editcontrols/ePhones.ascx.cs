@@ -27,7 +27,9 @@ namespace solnetro.snomtastic.admin.editcontrols
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            BindGridItems();
+            // Bound when the screen opens; a postback keeps the rows shown, so a command reaches
+            // the phones selected.
+            if (rgListItems.Items.Count == 0) BindGridItems();
         }
 
         protected void Page_Init(object sender, EventArgs e)
@@ -63,12 +65,14 @@ namespace solnetro.snomtastic.admin.editcontrols
 
         protected void rgListItems_ItemCommand(object source, GridCommandEventArgs e)
         {
+            // The quick search's filter needs fresh data, because Page_Load does not rebind.
+            if (e.CommandName == RadGrid.FilterCommandName) BindGridItems();
+
             if (e.CommandName == "Edit")
             {
                 e.Canceled = true;
-                // DataItem is normally set only while data binding is in progress. This cast
-                // relies on the grid having been bound on this same request, which Page_Load does.
-                Guid id = ((PhoneInfo)e.Item.DataItem).PhoneId;
+                // Rows kept from the page carry no DataItem, so the id is read from the data key.
+                Guid id = new Guid(rgListItems.Items[e.Item.ItemIndex].GetDataKeyValue("PhoneId").ToString());
                 RaiseNavEvent(this, new NavEventArgs("ePhone", id));
             }
         }
@@ -102,11 +106,11 @@ namespace solnetro.snomtastic.admin.editcontrols
         private void SendPhoneCommand(PhoneCommand.CommandType cmd)
         {
             RijndaelEnhanced rme = new RijndaelEnhanced();
-            foreach (GridItem item in rgListItems.SelectedItems)
+            foreach (GridDataItem item in rgListItems.SelectedItems)
             {
-                // Uses DataItem from the current bind, so selection has to survive the rebind in
-                // Page_Load.
-                PhoneCommand pc = new PhoneCommand((PhoneInfo)item.DataItem, cmd);
+                // The phone is read by the row's data key, as rows kept from the page carry no
+                // DataItem.
+                PhoneCommand pc = new PhoneCommand(new PhoneController().SelectPhone(new Guid(item.GetDataKeyValue("PhoneId").ToString())), cmd);
                 Thread thread = new Thread(new ThreadStart(pc.SendCommand));
                 thread.Start();
             }

@@ -63,7 +63,9 @@ namespace solnetro.snomtastic.admin.editcontrols
         #region Page Events
         protected void Page_Load(object sender, EventArgs e)
         {
-            this.BindGridItems();
+            // Bound when the screen opens; a postback keeps the rows shown, so an action reaches
+            // the setting selected.
+            if (this.rgListItems.Items.Count == 0) this.BindGridItems();
         }
 
         /// <summary>

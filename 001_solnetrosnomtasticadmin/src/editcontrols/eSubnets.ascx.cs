@@ -17,12 +17,12 @@ namespace solnetro.snomtastic.admin.editcontrols
     public partial class eSubnets : solnetro.snomtastic.admin.components.EditBase
     {
         /// <summary>
-        /// The grid is rebound on every request, including postbacks, so it always reflects the
-        /// current subnet list after an add, edit or delete elsewhere.
+        /// The grid is bound when the screen opens; a postback keeps the rows the user saw, so an
+        /// action reaches the subnet selected.
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
-            BindGridItems();
+            if (rgListItems.Items.Count == 0) BindGridItems();
         }
 
         protected void Page_Init(object sender, EventArgs e)

@@ -23,9 +23,9 @@ namespace solnetro.snomtastic.admin.editcontrols
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            // Binds on every request, postbacks included, so the grid always reflects the current
-            // user list.
-            BindGridItems();
+            // Bound when the screen opens; a postback keeps the rows shown, so an action reaches
+            // the user selected.
+            if (rgListItems.Items.Count == 0) BindGridItems();
         }
 
         protected void Page_Init(object sender, EventArgs e)
