@@ -143,6 +143,11 @@ namespace Admin.Tests
 
                 site.Post("ePhones$rgListItems", "Edit$" + site.Row(mac)).Act("Config");
                 Assert.Contains("Phone - " + mac + " ( bob@example.test )", site.Text);
+                p = pc.SelectPhone(p.PhoneId);
+                p.ConfigurationId = cc.InsertConfiguration(new ConfigurationInfo("Config " + tag, "", false));
+                pc.UpdatePhone(p);
+                cc.DeleteConfiguration(p.ConfigurationId);
+                uc.DeleteUser(user);
                 site.Act("Return").Act("Delete");
                 Assert.Null(pc.SelectPhone(p.PhoneId));
             }
@@ -253,6 +258,9 @@ namespace Admin.Tests
             try
             {
                 Assert.Equal(defaults, g.ConfigurationId);
+                g.ConfigurationId = cc.InsertConfiguration(new ConfigurationInfo("Config " + tag, "", false));
+                gc.UpdateGroup(g);
+                cc.DeleteConfiguration(g.ConfigurationId);
                 site.Post("eGroups$rgListItems", "Edit$" + site.Row(name));
                 Assert.Contains("delete this group", site.Html);
                 site.Act("Save", "eGroup$txtName", name + "x", "eGroup$ddConfiguration", "0");

@@ -105,9 +105,8 @@ namespace solnetro.snomtastic.admin.editcontrols
             ddConfiguration.Items.Insert(0, new RadComboBoxItem("<None>", Guid.Empty.ToString()));
 
 
-            // FindItemByValue returns null when the stored configuration is gone, which makes this
-            // line throw.
-            if (id != Guid.Empty)
+            // A configuration deleted since is not in the list, and "<None>" stays selected.
+            if (id != Guid.Empty && ddConfiguration.Items.FindItemByValue(id.ToString()) != null)
             {
                 ddConfiguration.Items.FindItemByValue(id.ToString()).Selected = true;
             }

@@ -115,10 +115,9 @@ namespace solnetro.snomtastic.admin.editcontrols
 
             this.ddConfiguration.Items.Insert(0, new RadComboBoxItem("<None>", (Guid.Empty).ToString()));
 
-            if (pi.ConfigurationId != Guid.Empty)
+            if (pi.ConfigurationId != Guid.Empty && this.ddConfiguration.Items.FindItemByValue(pi.ConfigurationId.ToString()) != null)
             {
-                // Throws NullReferenceException if the stored configuration is no longer in the
-                // list.
+                // A configuration deleted since is not in the list, and "<None>" stays selected.
                 this.ddConfiguration.Items.FindItemByValue(pi.ConfigurationId.ToString()).Selected = true;
             }
 
@@ -132,9 +131,9 @@ namespace solnetro.snomtastic.admin.editcontrols
 
             this.ddUsers.Items.Insert(0, new RadComboBoxItem("<None>", (Guid.Empty).ToString()));
 
-            if (pi.UserId != Guid.Empty)
+            if (pi.UserId != Guid.Empty && this.ddUsers.Items.FindItemByValue(pi.UserId.ToString()) != null)
             {
-                // Throws NullReferenceException if the stored user is no longer in the list.
+                // A user deleted since is not in the list, and "<None>" stays selected.
                 this.ddUsers.Items.FindItemByValue(pi.UserId.ToString()).Selected = true;
             }
 
