@@ -61,7 +61,7 @@ namespace solnetro.snomtastic.data.business
                       return item1.Name.CompareTo(item2.Name);
 
                  case "Description":
-                      return item1.Description.CompareTo(item2.Description);
+                      return string.Compare(item1.Description, item2.Description);
 
                  case "IsDefault":
                       return item1.IsDefault.CompareTo(item2.IsDefault);

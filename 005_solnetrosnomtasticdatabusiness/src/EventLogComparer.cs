@@ -64,22 +64,22 @@ namespace solnetro.snomtastic.data.business
                       return item1.UserId.CompareTo(item2.UserId);
 
                  case "MacAddress":
-                      return item1.MacAddress.CompareTo(item2.MacAddress);
+                      return string.Compare(item1.MacAddress, item2.MacAddress);
 
                  case "IpAddress":
-                      return item1.IpAddress.CompareTo(item2.IpAddress);
+                      return string.Compare(item1.IpAddress, item2.IpAddress);
 
                  case "UserAgent":
-                      return item1.UserAgent.CompareTo(item2.UserAgent);
+                      return string.Compare(item1.UserAgent, item2.UserAgent);
 
                  case "EventSource":
-                      return item1.EventSource.CompareTo(item2.EventSource);
+                      return string.Compare(item1.EventSource, item2.EventSource);
 
                  case "EventMessage":
-                      return item1.EventMessage.CompareTo(item2.EventMessage);
+                      return string.Compare(item1.EventMessage, item2.EventMessage);
 
                  case "EventType":
-                      return item1.EventType.CompareTo(item2.EventType);
+                      return string.Compare(item1.EventType, item2.EventType);
 
                  case "EventDate":
                       return item1.EventDate.CompareTo(item2.EventDate);

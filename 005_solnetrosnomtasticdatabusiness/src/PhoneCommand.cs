@@ -91,35 +91,40 @@ namespace solnetro.snomtastic.data.business
 
             if (Phone != null)
             {
-                // Add a validation callback
-                ServicePointManager.ServerCertificateValidationCallback += ((sender, certificate, chain, sslPolicyErrors) => true);
+                // A request that has failed is not sent again, so each try makes a new one.
+                Func<WebRequest> newRequest = () =>
+                {
+                    // Do a WebRequest.Create to the phone's HTTPS Interface and run the CommandText.
+                    HttpWebRequest request = (HttpWebRequest)WebRequest.Create("https://" + Phone.IpAddress + CommandText);
 
-                // Do a WebRequest.Create to the phone's HTTPS Interface and run the CommandText.
-                WebRequest request = WebRequest.Create("https://" + Phone.IpAddress + CommandText);
+                    // Add a validation callback for this request alone: the phone's certificate is its own, self-signed.
+                    request.ServerCertificateValidationCallback = ((sender, certificate, chain, sslPolicyErrors) => true);
 
-                // Using network Credentials is preferable to inline URL, since some FW versions
-                // appear to not accept username/password credentials at the end of the URL.
-                //
-                NetworkCredential cred = new NetworkCredential(user, pwd);
-                request.PreAuthenticate = true;
-                request.Credentials = cred;
+                    // Using network Credentials is preferable to inline URL, since some FW versions
+                    // appear to not accept username/password credentials at the end of the URL.
+                    //
+                    NetworkCredential cred = new NetworkCredential(user, pwd);
+                    request.PreAuthenticate = true;
+                    request.Credentials = cred;
+                    return request;
+                };
 
                 // This will try and run response 3 times, catching an error only after the 3rd try
                 try
                 {
-                    WebResponse r = request.GetResponse(); r.Close();
+                    WebResponse r = newRequest().GetResponse(); r.Close();
                 }
                 catch
                 {
                     try
                     {
-                        WebResponse r = request.GetResponse(); r.Close();
+                        WebResponse r = newRequest().GetResponse(); r.Close();
                     }
                     catch
                     {
                         try
                         {
-                            WebResponse r = request.GetResponse(); r.Close();
+                            WebResponse r = newRequest().GetResponse(); r.Close();
                         }
                         catch (Exception ex)
                         {

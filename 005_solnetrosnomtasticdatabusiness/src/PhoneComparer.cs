@@ -80,9 +80,9 @@ namespace solnetro.snomtastic.data.business
                 case "PhoneId":
                     return aSearchResult.PhoneId.CompareTo( bSearchResult.PhoneId );
                 case "MacAddress":
-                    // String-valued fields throw if the first object's value is null. Value-type
-                    // fields compare without that risk.
-                    return aSearchResult.MacAddress.CompareTo( bSearchResult.MacAddress );
+                    // MacAddress may be null (the row mapper passes it through), so it is compared
+                    // with string.Compare, which sorts null first.
+                    return string.Compare( aSearchResult.MacAddress, bSearchResult.MacAddress );
                 case "UserId":
                     return aSearchResult.UserId.CompareTo( bSearchResult.UserId );
                 case "ConfigurationId":

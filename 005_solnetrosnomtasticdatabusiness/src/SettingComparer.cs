@@ -66,7 +66,7 @@ namespace solnetro.snomtastic.data.business
                       return item1.SubcategoryId.CompareTo(item2.SubcategoryId);
 
                  case "Name":
-                      return item1.Name.CompareTo(item2.Name);
+                      return string.Compare(item1.Name, item2.Name);
 
                  case "SettingIndex":
                       return item1.SettingIndex.CompareTo(item2.SettingIndex); 

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using solnetro.snomtastic.data;
 using solnetro.snomtastic.data.business;
 using solnetro.snomtastic.data.ip;
@@ -110,6 +113,51 @@ namespace Data.Tests
                 Assert.Equal(1, pc.DeletePhone(id));
             }
             Assert.Null(pc.SelectPhone(id));
+        }
+
+        [Fact]
+        public void SortingByATextColumnPutsRowsWithoutAValueFirst()
+        {
+            var cc = new ConfigurationController();
+            var ec = new EventLogController();
+            Guid config = cc.InsertConfiguration(new ConfigurationInfo("test no description", null, false));
+            Guid logged = ec.InsertEventLog(new EventLogInfo { PhoneId = Guid.NewGuid(), EventMessage = "test no mac", EventDate = DateTime.UtcNow });
+            try
+            {
+                Assert.Null(cc.SelectConfigurations("Description ASC")[0].Description);
+                Assert.Null(cc.SelectConfigurations("Description DESC").Last().Description);
+                Assert.Null(ec.SelectEventLogs("MacAddress ASC")[0].MacAddress);
+                Assert.Null(ec.SelectEventLogs("MacAddress DESC").Last().MacAddress);
+            }
+            finally
+            {
+                cc.DeleteConfiguration(config);
+                ec.DeleteEventLog(logged);
+            }
+        }
+
+        [Fact]
+        public void ACommandToAPhoneThatDropsTheConnectionIsTriedThreeTimesThenLogged()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int connections = 0;
+            new Thread(() => { try { while (true) using (listener.AcceptTcpClient()) Interlocked.Increment(ref connections); } catch { } }) { IsBackground = true }.Start();
+            var phone = new PhoneInfo { PhoneId = Guid.NewGuid(), IpAddress = "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port };
+            try
+            {
+                new PhoneCommand(phone, PhoneCommand.CommandType.Reboot).SendCommand();
+                Assert.Equal(3, connections);
+                // The phone's certificate is accepted for its own requests, not for the whole process.
+                Assert.Null(ServicePointManager.ServerCertificateValidationCallback);
+            }
+            finally
+            {
+                listener.Stop();
+                var ec = new EventLogController();
+                foreach (EventLogInfo e in ec.SelectEventLogs().Where(e => e.PhoneId == phone.PhoneId))
+                    ec.DeleteEventLog(e.EventLogId);
+            }
         }
 
         [Fact]

@@ -182,8 +182,13 @@ namespace solnetro.snomtastic.data.security
         /// <returns></returns>
         public bool isValidCredentials(string userName, string passWord)
         {
-            var de = new DirectoryEntry(ac.Items["adRoot"], userName, passWord);
+            // A bind without a password is anonymous, whatever the user name: it proves nothing.
+            if (string.IsNullOrEmpty(passWord))
+            {
+                return false;
+            }
 
+            using (var de = new DirectoryEntry(ac.Items["adRoot"], userName, passWord))
             try
             {
                 de.RefreshCache();
@@ -206,8 +211,7 @@ namespace solnetro.snomtastic.data.security
         {
             try
             {                                
-                DirectoryEntry de = GetUserByUPN(upn);
-
+                using (DirectoryEntry de = GetUserByUPN(upn))
                 if (de != null)
                 {
                     var iBadPwd = 0;
@@ -234,16 +238,10 @@ namespace solnetro.snomtastic.data.security
         {
             try
             {
-                DirectoryEntry de = GetUserByUPN(upn);
-                
+                using (DirectoryEntry de = GetUserByUPN(upn))
                 if (de != null)
                 {
                     var flags = (ADS_USER_FLAG_ENUM)Convert.ToInt32(de.Properties["userAccountControl"].Value);
-
-                    if ((flags & ADS_USER_FLAG_ENUM.ADS_UF_PASSWD_NOTREQD) == ADS_USER_FLAG_ENUM.ADS_UF_PASSWD_NOTREQD)
-                    {
-                        return false;
-                    }																				
 
                     if ((flags & ADS_USER_FLAG_ENUM.ADS_UF_LOCKOUT) == ADS_USER_FLAG_ENUM.ADS_UF_LOCKOUT)
                     {
@@ -254,6 +252,11 @@ namespace solnetro.snomtastic.data.security
                     {
                         return true;
                     }
+
+                    if ((flags & ADS_USER_FLAG_ENUM.ADS_UF_PASSWD_NOTREQD) == ADS_USER_FLAG_ENUM.ADS_UF_PASSWD_NOTREQD)
+                    {
+                        return false;
+                    }																				
 
                     if ((flags & ADS_USER_FLAG_ENUM.ADS_UF_PASSWORD_EXPIRED) == ADS_USER_FLAG_ENUM.ADS_UF_PASSWORD_EXPIRED)
                     {
@@ -303,14 +306,16 @@ namespace solnetro.snomtastic.data.security
 
             var t = new RijndaelEnhanced();
 
-            DirectoryEntry root = GetRootDE();
-
-             DirectorySearcher SearchADUNameWithPath = new DirectorySearcher(root) { Filter = "(&(objectClass=user)(objectSID=" + EscapeLdapFilter(userSID) + "))" };
-             SearchResult result = SearchADUNameWithPath.FindOne();
-
-            if (result != null)
+            // The searcher is left open: the entry it finds goes on using its connection.
+            using (DirectoryEntry root = GetRootDE())
             {
-                return result.GetDirectoryEntry();
+                DirectorySearcher SearchADUNameWithPath = new DirectorySearcher(root) { Filter = "(&(objectClass=user)(objectSID=" + EscapeLdapFilter(userSID) + "))" };
+                SearchResult result = SearchADUNameWithPath.FindOne();
+
+                if (result != null)
+                {
+                    return result.GetDirectoryEntry();
+                }
             }
 
             return null;
@@ -323,8 +328,7 @@ namespace solnetro.snomtastic.data.security
         /// <returns></returns>
         public DirectoryEntry GetUserByUPN(string userName)
         {
-            DirectoryEntry root = GetRootDE();
-
+            using (DirectoryEntry root = GetRootDE())
             try
             {
                 DirectorySearcher SearchADUNameWithPath = new DirectorySearcher(root) { Filter = "(&(objectClass=user)(userPrincipalName=" + EscapeLdapFilter(userName) + "))" };
@@ -346,8 +350,7 @@ namespace solnetro.snomtastic.data.security
         {
             var t = new RijndaelEnhanced();
 
-            DirectoryEntry root = GetRootDE();
-          
+            using (DirectoryEntry root = GetRootDE())
             try
             {
                 DirectorySearcher SearchADUNameWithPath = new DirectorySearcher(root) { Filter = "(&(objectClass=user)(sAMAccountName=" + EscapeLdapFilter(samAccount) + "))" };
