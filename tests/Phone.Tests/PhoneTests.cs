@@ -103,6 +103,14 @@ namespace Phone.Tests
             return p;
         }
 
+        private static void SetSiteRoot(string value)
+        {
+            var ac = new AppConfigController();
+            AppConfigInfo root = ac.SelectAppConfigs().Single(a => a.Name == "siteRoot");
+            root.Value = value;
+            ac.UpdateAppConfig(root);
+        }
+
         private string[] Events()
         {
             // Event dates are stored to the second, so the messages are sorted by text.
@@ -181,9 +189,14 @@ namespace Phone.Tests
                 Assert.Equal(Site + "firmware/" + mac + ".bin", url);
                 using (var wc = new WebClient())
                     Assert.Equal("firmware " + mac, wc.DownloadString(url));
+
+                // A secure site root keeps the download secure.
+                SetSiteRoot("https://127.0.0.1:8080/");
+                Assert.Equal("https://127.0.0.1:8080/firmware/" + mac + ".bin", (string)Xml("phone/firmware.aspx?mac=" + mac).Element("firmware"));
             }
             finally
             {
+                SetSiteRoot(Site);
                 File.Delete(file);
             }
         }
@@ -235,8 +248,14 @@ namespace Phone.Tests
 
             Phone(p => { p.ReRegisterCount = 2; p.FirstFailedDate = DateTime.Now.AddSeconds(-301); });
             Get("phone/actions.aspx?action=reg_failed&mac=" + mac);
-            Assert.Equal(2, Phone().ReRegisterCount);
+            Assert.Equal(0, Phone().ReRegisterCount);
             Assert.Contains("Action: Registration Failed (waiting for delay period)", Events());
+
+            // The next failure starts again.
+            seen = PhoneRequests().Length;
+            Get("phone/actions.aspx?action=reg_failed&mac=" + mac);
+            Assert.Contains("200 " + Reregister, PhoneRequests().Skip(seen));
+            Assert.Equal(1, Phone().ReRegisterCount);
         }
     }
 }

@@ -98,7 +98,7 @@ namespace solnetro.snomtastic.phone
                             FirmwareInfo ufi = fCtrl.SelectFirmware(mfi.UpgardeTo);
                             if (ufi != null)
                             {
-                                fwUrl = ac.Items["siteRoot"].Replace("https:","http:") + "firmware/" + ufi.FileUrl;
+                                fwUrl = ac.Items["siteRoot"] + "firmware/" + ufi.FileUrl;
 
                             }
 

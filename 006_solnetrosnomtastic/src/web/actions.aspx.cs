@@ -144,7 +144,8 @@ namespace solnetro.snomtastic.web
                         else
                         {
                             LogPhoneEvent("Action: Registration Failed (waiting for delay period)", "Information");
-                            return false;
+                            pi.ReRegisterCount = 0; // the delay has passed: the next failure starts again with a re-register
+                            return true;
                         }
                     }
                 }

@@ -121,6 +121,10 @@ namespace solnetro.snomtastic.web
                 //done writing file
                 xw.Close();
             }
+            if (adUser != null)
+            {
+                adUser.Dispose();
+            }
 
         }
 
