@@ -353,6 +353,7 @@ namespace solnetro.snomtastic.systray
             frm.Closing += new System.ComponentModel.CancelEventHandler(frm_Closing);
             frm.SetDisplay(headerText, messageText, userName, userSID);
             frm.ShowDialog();
+            frm.Dispose();
 
         }
 
@@ -548,7 +549,7 @@ namespace solnetro.snomtastic.systray
             req.Credentials = myNetworkCredential;
             try
             {
-                WebResponse res = req.GetResponse();
+                WebResponse res = req.GetResponse(); res.Close();
             }
             catch (Exception ex)
             {

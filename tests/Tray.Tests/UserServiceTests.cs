@@ -5,9 +5,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 using System.Web;
 using solnetro.snomtastic.data.business;
 using solnetro.snomtastic.data.security;
+using solnetro.snomtastic.systray;
 using solnetro.snomtastic.systray.UserService;
 using Xunit;
 
@@ -130,6 +132,19 @@ namespace Tray.Tests
             int seen = PhoneRequests().Length;
             service.SendPhoneCommand("127.0.0.1", CommandType.Reset);
             Assert.Contains("200 /advanced.htm?reset=reset", PhoneRequests().Skip(seen));
+        }
+
+        [Fact]
+        public void TheToastsPhoneButtonTakesEveryCallOnThePhone()
+        {
+            // The toast's click handler with the phone info the tray loads at its start.
+            var tray = (MainApplication)FormatterServices.GetUninitializedObject(typeof(MainApplication));
+            typeof(MainApplication).GetField("userPhone", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tray, service.getUserPhoneInfo(Bob));
+            MethodInfo offHook = typeof(MainApplication).GetMethod("PhoneOffHook", BindingFlags.NonPublic | BindingFlags.Instance);
+            int seen = PhoneRequests().Length;
+            for (int call = 0; call < 3; call++)
+                offHook.Invoke(tray, null);
+            Assert.Equal(3, PhoneRequests().Skip(seen).Count(l => l == "200 /command.htm?key=SPEAKER"));
         }
     }
 }

@@ -111,7 +111,8 @@ namespace solnetro.snomtastic.systray.components
 
         void _IUccSessionEvents.OnTerminate(Microsoft.Office.Interop.UccApi.IUccSession pEventSource, Microsoft.Office.Interop.UccApi.IUccOperationProgressEvent pEventData)
         {
-            if (pEventSource.Type == UCC_SESSION_TYPE.UCCST_INSTANT_MESSAGING)
+            // A session that a later one replaced ends without ending the active one.
+            if (pEventSource.Type == UCC_SESSION_TYPE.UCCST_INSTANT_MESSAGING && pEventSource == ActiveSession)
             {
                 RaiseSessionEnd();
             }
