@@ -161,6 +161,14 @@ namespace Data.Tests
         }
 
         [Fact]
+        public void SiteNavigationElementsCarryTheirSortOrder()
+        {
+            List<SiteNavInfo> screens = new SiteNavController().GetSiteNavigationElements();
+            Assert.Equal(1, screens.Single(s => s.Name == "Phones").SortOrder);
+            Assert.Equal(9, screens.Single(s => s.Name == "Event Log").SortOrder);
+        }
+
+        [Fact]
         public void IPToolGivesTheMasksAndHostRangeOfAClassCAddress()
         {
             var tool = new IPTool("192.168.10.77");
