@@ -115,27 +115,29 @@ namespace solnetro.snomtastic.admin.editcontrols
                 if (user != null)
                 {
                     lblHeaderRight.Text = user.UserName;
-                    DirectoryEntry oADUser = GetADUser(user.UserName);
-                    ConfigurationSettingController oConfigurationSetting = new ConfigurationSettingController();
-                    // Settings are fetched by MAC address, not by phone id.
-                    List<ConfigurationSettingInfo> csc = oConfigurationSetting.GetConfigurationSettingsForPhone(phone.MacAddress);
-                    SettingController oSetting = new SettingController();
-                    if (csc != null)
+                    using (DirectoryEntry oADUser = GetADUser(user.UserName))
                     {
-                        foreach (ConfigurationSettingInfo item in csc)
+                        ConfigurationSettingController oConfigurationSetting = new ConfigurationSettingController();
+                        // Settings are fetched by MAC address, not by phone id.
+                        List<ConfigurationSettingInfo> csc = oConfigurationSetting.GetConfigurationSettingsForPhone(phone.MacAddress);
+                        SettingController oSetting = new SettingController();
+                        if (csc != null)
                         {
-                            // Settings are skipped if inactive or if no matching setting
-                            // definition exists.
-                            if (item.Active)
+                            foreach (ConfigurationSettingInfo item in csc)
                             {
-                                SettingInfo si = oSetting.SelectSetting(item.SettingId);
-                                if (si != null)
+                                // Settings are skipped if inactive or if no matching setting
+                                // definition exists.
+                                if (item.Active)
                                 {
-                                    item.FillDetails();
-                                    // The definition's Encrypted flag is passed along, so the
-                                    // formatter knows whether the value is encrypted.
-                                    item.Value = common.GetFormattedValue(item, user, oADUser, phone.MacAddress, phone.IpAddress, si.Encrypted, false);
-                                    cols.Add(item);
+                                    SettingInfo si = oSetting.SelectSetting(item.SettingId);
+                                    if (si != null)
+                                    {
+                                        item.FillDetails();
+                                        // The definition's Encrypted flag is passed along, so the
+                                        // formatter knows whether the value is encrypted.
+                                        item.Value = common.GetFormattedValue(item, user, oADUser, phone.MacAddress, phone.IpAddress, si.Encrypted, false);
+                                        cols.Add(item);
+                                    }
                                 }
                             }
                         }
