@@ -19,8 +19,8 @@ namespace solnetro.snomtastic.admin.editcontrols
 
         #region Page Event Handlers
         /// <summary>
-        /// Binding on every load, postbacks included, overwrites posted text before the Save event
-        /// runs, so SaveSettings reads the stored values rather than the typed ones.
+        /// Binding on every load, postbacks included, keeps the typed values: the shell loads this
+        /// control in its own Page_Load, so the posted text is applied after this, before Save runs.
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
