@@ -115,29 +115,27 @@ namespace solnetro.snomtastic.admin.editcontrols
                 if (user != null)
                 {
                     lblHeaderRight.Text = user.UserName;
-                    using (DirectoryEntry oADUser = GetADUser(user.UserName))
+                    DirectoryEntry oADUser = GetADUser(user.UserName);
+                    ConfigurationSettingController oConfigurationSetting = new ConfigurationSettingController();
+                    // Settings are fetched by MAC address, not by phone id.
+                    List<ConfigurationSettingInfo> csc = oConfigurationSetting.GetConfigurationSettingsForPhone(phone.MacAddress);
+                    SettingController oSetting = new SettingController();
+                    if (csc != null)
                     {
-                        ConfigurationSettingController oConfigurationSetting = new ConfigurationSettingController();
-                        // Settings are fetched by MAC address, not by phone id.
-                        List<ConfigurationSettingInfo> csc = oConfigurationSetting.GetConfigurationSettingsForPhone(phone.MacAddress);
-                        SettingController oSetting = new SettingController();
-                        if (csc != null)
+                        foreach (ConfigurationSettingInfo item in csc)
                         {
-                            foreach (ConfigurationSettingInfo item in csc)
+                            // Settings are skipped if inactive or if no matching setting
+                            // definition exists.
+                            if (item.Active)
                             {
-                                // Settings are skipped if inactive or if no matching setting
-                                // definition exists.
-                                if (item.Active)
+                                SettingInfo si = oSetting.SelectSetting(item.SettingId);
+                                if (si != null)
                                 {
-                                    SettingInfo si = oSetting.SelectSetting(item.SettingId);
-                                    if (si != null)
-                                    {
-                                        item.FillDetails();
-                                        // The definition's Encrypted flag is passed along, so the
-                                        // formatter knows whether the value is encrypted.
-                                        item.Value = common.GetFormattedValue(item, user, oADUser, phone.MacAddress, phone.IpAddress, si.Encrypted, false);
-                                        cols.Add(item);
-                                    }
+                                    item.FillDetails();
+                                    // The definition's Encrypted flag is passed along, so the
+                                    // formatter knows whether the value is encrypted.
+                                    item.Value = common.GetFormattedValue(item, user, oADUser, phone.MacAddress, phone.IpAddress, si.Encrypted, false);
+                                    cols.Add(item);
                                 }
                             }
                         }

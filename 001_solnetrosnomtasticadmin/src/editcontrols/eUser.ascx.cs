@@ -151,35 +151,35 @@ namespace solnetro.snomtastic.admin.editcontrols
                 string username = ac.Items["adLogin"];
                 string password = re.Decrypt(ac.Items["adPassword"]);
 
-                using (DirectoryEntry de = new DirectoryEntry(servername, username, password))
-                using (DirectorySearcher srch = new DirectorySearcher(de))
+                DirectoryEntry de = new DirectoryEntry(servername, username, password);
+
+                DirectorySearcher srch = new DirectorySearcher(de);
+                // A non-zero page size makes the searcher page through results, so more entries
+                // than the server's per-query limit can still come back.
+                srch.PageSize = 1000;
+                srch.PropertiesToLoad.Add("cn");
+                srch.PropertiesToLoad.Add("userPrincipalName");
+
+                srch.Filter = ac.Items["adFilter"];
+                SearchResultCollection results = srch.FindAll();
+
+                foreach (SearchResult sr in results)
                 {
-                    // A non-zero page size makes the searcher page through results, so more entries
-                    // than the server's per-query limit can still come back.
-                    srch.PageSize = 1000;
-                    srch.PropertiesToLoad.Add("cn");
-                    srch.PropertiesToLoad.Add("userPrincipalName");
-
-                    srch.Filter = ac.Items["adFilter"];
-                    using (SearchResultCollection results = srch.FindAll())
-                    foreach (SearchResult sr in results)
+                    // Entries without a userPrincipalName throw on index 0 and are skipped one by
+                    // one rather than aborting the whole list.
+                    try
                     {
-                        // Entries without a userPrincipalName throw on index 0 and are skipped one by
-                        // one rather than aborting the whole list.
-                        try
-                        {
-                            RadComboBoxItem newItem = new RadComboBoxItem();
-                            newItem.Value = sr.Properties["userPrincipalName"][0].ToString(); ;
-                            newItem.Text = sr.Properties["userPrincipalName"][0].ToString(); ;
-                            newItem.ImageUrl = "~/images/icons/user.png";
+                        RadComboBoxItem newItem = new RadComboBoxItem();
+                        newItem.Value = sr.Properties["userPrincipalName"][0].ToString(); ;
+                        newItem.Text = sr.Properties["userPrincipalName"][0].ToString(); ;
+                        newItem.ImageUrl = "~/images/icons/user.png";
 
-                            ddUser.Items.Add(newItem);
+                        ddUser.Items.Add(newItem);
 
-                        }
-                        catch
-                        {
+                    }
+                    catch
+                    {
 
-                        }
                     }
                 }
 

@@ -121,10 +121,6 @@ namespace solnetro.snomtastic.web
                 //done writing file
                 xw.Close();
             }
-            if (adUser != null)
-            {
-                adUser.Dispose();
-            }
 
         }
 

@@ -188,7 +188,8 @@ namespace solnetro.snomtastic.data.security
                 return false;
             }
 
-            using (var de = new DirectoryEntry(ac.Items["adRoot"], userName, passWord))
+            var de = new DirectoryEntry(ac.Items["adRoot"], userName, passWord);
+
             try
             {
                 de.RefreshCache();
@@ -211,7 +212,8 @@ namespace solnetro.snomtastic.data.security
         {
             try
             {                                
-                using (DirectoryEntry de = GetUserByUPN(upn))
+                DirectoryEntry de = GetUserByUPN(upn);
+
                 if (de != null)
                 {
                     var iBadPwd = 0;
@@ -238,7 +240,8 @@ namespace solnetro.snomtastic.data.security
         {
             try
             {
-                using (DirectoryEntry de = GetUserByUPN(upn))
+                DirectoryEntry de = GetUserByUPN(upn);
+                
                 if (de != null)
                 {
                     var flags = (ADS_USER_FLAG_ENUM)Convert.ToInt32(de.Properties["userAccountControl"].Value);
@@ -306,16 +309,14 @@ namespace solnetro.snomtastic.data.security
 
             var t = new RijndaelEnhanced();
 
-            // The searcher is left open: the entry it finds goes on using its connection.
-            using (DirectoryEntry root = GetRootDE())
-            {
-                DirectorySearcher SearchADUNameWithPath = new DirectorySearcher(root) { Filter = "(&(objectClass=user)(objectSID=" + EscapeLdapFilter(userSID) + "))" };
-                SearchResult result = SearchADUNameWithPath.FindOne();
+            DirectoryEntry root = GetRootDE();
 
-                if (result != null)
-                {
-                    return result.GetDirectoryEntry();
-                }
+             DirectorySearcher SearchADUNameWithPath = new DirectorySearcher(root) { Filter = "(&(objectClass=user)(objectSID=" + EscapeLdapFilter(userSID) + "))" };
+             SearchResult result = SearchADUNameWithPath.FindOne();
+
+            if (result != null)
+            {
+                return result.GetDirectoryEntry();
             }
 
             return null;
@@ -328,7 +329,8 @@ namespace solnetro.snomtastic.data.security
         /// <returns></returns>
         public DirectoryEntry GetUserByUPN(string userName)
         {
-            using (DirectoryEntry root = GetRootDE())
+            DirectoryEntry root = GetRootDE();
+
             try
             {
                 DirectorySearcher SearchADUNameWithPath = new DirectorySearcher(root) { Filter = "(&(objectClass=user)(userPrincipalName=" + EscapeLdapFilter(userName) + "))" };
@@ -350,7 +352,8 @@ namespace solnetro.snomtastic.data.security
         {
             var t = new RijndaelEnhanced();
 
-            using (DirectoryEntry root = GetRootDE())
+            DirectoryEntry root = GetRootDE();
+          
             try
             {
                 DirectorySearcher SearchADUNameWithPath = new DirectorySearcher(root) { Filter = "(&(objectClass=user)(sAMAccountName=" + EscapeLdapFilter(samAccount) + "))" };
