@@ -16,7 +16,7 @@ namespace solnetro.snomtastic.data.business
         {
             string[] sa;
 
-            sa = this.SpiltAgent(sUserAgent);
+            sa = this.SplitAgent(sUserAgent);
             // The bootloader is the fourth part and may be missing; model and firmware are
             // required, and a shorter agent throws.
             if (sa.Length > 3)
@@ -30,7 +30,7 @@ namespace solnetro.snomtastic.data.business
             this.Model = sa[1];
             this.Firmware = sa[2];
         }
-        private string[] SpiltAgent(string sIn)
+        private string[] SplitAgent(string sIn)
         {
             // The string is cut from "(" up to just before the last character, so the closing
             // character is dropped; part 0 is the text that follows "(".
