@@ -29,13 +29,11 @@ namespace solnetro.snomtastic.data.business
         {
             // SettingId is not passed. The provider generates it, so the returned Guid is the only
             // record of the new id.
-            Guid gId = DataProvider.InsertSetting( oi.CategoryId,
+            return DataProvider.InsertSetting( oi.CategoryId,
                                  oi.SubcategoryId,
                                  oi.Name,
                                  oi.SettingIndex,
                                  oi.Encrypted );
-
-            return gId;
         }
 
         /// <param name="oi">The SettingInfo class corresponding to the record to update in the database</param>
@@ -43,14 +41,12 @@ namespace solnetro.snomtastic.data.business
         [DataObjectMethod( DataObjectMethodType.Update, true )]
         public int UpdateSetting( SettingInfo oi )
         {
-            int iRowsAffected = DataProvider.UpdateSetting( oi.SettingId,
+            return DataProvider.UpdateSetting( oi.SettingId,
                                      oi.CategoryId,
                                      oi.SubcategoryId,
                                      oi.Name,
                                      oi.SettingIndex,
                                      oi.Encrypted );
-
-            return iRowsAffected;
         }
 
         /// <param name="settingId">The Id of the Setting record to delete</param>
@@ -58,9 +54,7 @@ namespace solnetro.snomtastic.data.business
         [DataObjectMethod( DataObjectMethodType.Delete, true )]
         public int DeleteSetting( Guid settingId )
         {
-            int iRowsAffected = DataProvider.DeleteSetting( settingId );
-
-            return iRowsAffected;
+            return DataProvider.DeleteSetting( settingId );
         }
 
         /// <param name="settingId">The Id of the Setting record to retrieve</param>
@@ -103,9 +97,7 @@ namespace solnetro.snomtastic.data.business
         [DataObjectMethod( DataObjectMethodType.Select, true )]
         public List<SettingInfo> SelectSettingsByCategory( Guid categoryId )
         {
-            List<SettingInfo> colCategorys = ListFromDataTable( DataProvider.SelectSettingsByCategory( categoryId ) );
-
-            return colCategorys;
+            return ListFromDataTable( DataProvider.SelectSettingsByCategory( categoryId ) );
         }
 
 
@@ -130,9 +122,7 @@ namespace solnetro.snomtastic.data.business
         [DataObjectMethod( DataObjectMethodType.Select, true )]
         public List<SettingInfo> SelectSettingsBySubcategory( Guid subcategoryId )
         {
-            List<SettingInfo> colCategorys = ListFromDataTable( DataProvider.SelectSettingsBySubcategory( subcategoryId ) );
-
-            return colCategorys;
+            return ListFromDataTable( DataProvider.SelectSettingsBySubcategory( subcategoryId ) );
         }
 
         /// <summary>

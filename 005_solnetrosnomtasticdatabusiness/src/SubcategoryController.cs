@@ -62,10 +62,8 @@ namespace solnetro.snomtastic.data.business
         public Guid InsertSubcategory( SubcategoryInfo oi )
         {
             // The provider returns the new SubcategoryId. oi.SubcategoryId is ignored.
-            Guid gId = DataProvider.InsertSubcategory( oi.CategoryId,
+            return DataProvider.InsertSubcategory( oi.CategoryId,
                                  oi.Name );
-
-            return gId;
         }
 
         /// <param name="oi">The SubcategoryInfo class corresponding to the record to update in the database</param>
@@ -74,11 +72,9 @@ namespace solnetro.snomtastic.data.business
         public int UpdateSubcategory( SubcategoryInfo oi )
         {
             // A return value of 0 means no row had oi.SubcategoryId.
-            int iRowsAffected = DataProvider.UpdateSubcategory( oi.SubcategoryId,
+            return DataProvider.UpdateSubcategory( oi.SubcategoryId,
                                      oi.CategoryId,
                                      oi.Name );
-
-            return iRowsAffected;
         }
 
         /// <param name="subcategoryId">The Id of the Subcategory record to delete</param>
@@ -86,9 +82,7 @@ namespace solnetro.snomtastic.data.business
         [DataObjectMethod( DataObjectMethodType.Delete, true )]
         public int DeleteSubcategory( Guid subcategoryId )
         {
-            int iRowsAffected = DataProvider.DeleteSubcategory( subcategoryId );
-
-            return iRowsAffected;
+            return DataProvider.DeleteSubcategory( subcategoryId );
         }
 
         /// <param name="subcategoryId">The Id of the Subcategory record to retrieve</param>
@@ -131,9 +125,7 @@ namespace solnetro.snomtastic.data.business
         [DataObjectMethod( DataObjectMethodType.Select, true )]
         public List<SubcategoryInfo> SelectSubcategoriesByCategory( Guid categoryId )
         {
-            List<SubcategoryInfo> colSubcategories = ListFromDataTable( DataProvider.SelectSubcategoriesByCategory( categoryId ) );
-
-            return colSubcategories;
+            return ListFromDataTable( DataProvider.SelectSubcategoriesByCategory( categoryId ) );
         }
 
         /// <summary>

@@ -75,15 +75,13 @@ namespace solnetro.snomtastic.data.business
         {
             // SubnetId is not passed. The provider assigns the id and returns it, and oi is left
             // unchanged.
-            Guid gId = DataProvider.InsertSubnet( oi.ConfigurationId,
+            return DataProvider.InsertSubnet( oi.ConfigurationId,
                                  oi.IP,
                                  oi.Mask,
                                  oi.StartIP,
                                  oi.EndIP,
                                  oi.StartInt,
                                  oi.EndInt );
-
-            return gId;
         }
 
         /// <param name="oi">The SubnetInfo class corresponding to the record to update in the database</param>
@@ -93,7 +91,7 @@ namespace solnetro.snomtastic.data.business
         {
             // Returns the provider's affected-row count. A result of 0 means no record matched
             // oi.SubnetId.
-            int iRowsAffected = DataProvider.UpdateSubnet( oi.SubnetId,
+            return DataProvider.UpdateSubnet( oi.SubnetId,
                                      oi.ConfigurationId,
                                      oi.IP,
                                      oi.Mask,
@@ -101,8 +99,6 @@ namespace solnetro.snomtastic.data.business
                                      oi.EndIP,
                                      oi.StartInt,
                                      oi.EndInt );
-
-            return iRowsAffected;
         }
 
         /// <param name="subnetId">The Id of the Subnet record to delete</param>
@@ -110,9 +106,7 @@ namespace solnetro.snomtastic.data.business
         [DataObjectMethod( DataObjectMethodType.Delete, true )]
         public int DeleteSubnet( Guid subnetId )
         {
-            int iRowsAffected = DataProvider.DeleteSubnet( subnetId );
-
-            return iRowsAffected;
+            return DataProvider.DeleteSubnet( subnetId );
         }
 
         /// <param name="subnetId">The Id of the Subnet record to retrieve</param>
