@@ -63,9 +63,9 @@ namespace solnetro.snomtastic.data
         /// first column of the first row. If it returns nothing, Convert.ToString yields an empty
         /// string and the Guid constructor throws FormatException.
         /// </summary>
-        public Guid InsertSubnet(Guid configurationId, string iP, string mask, string startIP, string endIP, long startInt, long endInt)
+        public Guid InsertSubnet(Guid configurationId, string ip, string mask, string startIP, string endIP, long startInt, long endInt)
         {
-            return new Guid(Convert.ToString(SqlHelper.ExecuteScalar(this.ConnectionString, "sp_SubnetInsert", GetNull(configurationId), iP, mask, startIP, endIP, startInt, endInt)));
+            return new Guid(Convert.ToString(SqlHelper.ExecuteScalar(this.ConnectionString, "sp_SubnetInsert", GetNull(configurationId), ip, mask, startIP, endIP, startInt, endInt)));
         }
 
         /// <summary>
@@ -73,9 +73,9 @@ namespace solnetro.snomtastic.data
         /// The result is whatever scalar the procedure selects; a null result becomes 0 through
         /// Convert.ToInt32.
         /// </summary>
-        public int UpdateSubnet(Guid subnetId, Guid configurationId, string iP, string mask, string startIP, string endIP, long startInt, long endInt)
+        public int UpdateSubnet(Guid subnetId, Guid configurationId, string ip, string mask, string startIP, string endIP, long startInt, long endInt)
         {
-            return Convert.ToInt32(SqlHelper.ExecuteScalar(this.ConnectionString, "sp_SubnetUpdate", GetNull(subnetId), GetNull(configurationId), iP, mask, startIP, endIP, startInt, endInt));
+            return Convert.ToInt32(SqlHelper.ExecuteScalar(this.ConnectionString, "sp_SubnetUpdate", GetNull(subnetId), GetNull(configurationId), ip, mask, startIP, endIP, startInt, endInt));
         }
 
         /// <summary>

@@ -307,8 +307,6 @@ namespace solnetro.snomtastic.data.security
         public DirectoryEntry GetUserBySID(string userSID)
         {
 
-            var t = new RijndaelEnhanced();
-
             DirectoryEntry root = GetRootDE();
 
              DirectorySearcher SearchADUNameWithPath = new DirectorySearcher(root) { Filter = "(&(objectClass=user)(objectSID=" + EscapeLdapFilter(userSID) + "))" };
@@ -350,8 +348,6 @@ namespace solnetro.snomtastic.data.security
 
         public DirectoryEntry GetUserBySamAccount(string samAccount)
         {
-            var t = new RijndaelEnhanced();
-
             DirectoryEntry root = GetRootDE();
           
             try
