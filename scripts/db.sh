@@ -31,6 +31,6 @@ CREATE DATABASE snomtastic;
 CREATE USER 'snomtastic'@'127.0.0.1' IDENTIFIED BY 'snomtastic';
 GRANT ALL ON snomtastic.* TO 'snomtastic'@'127.0.0.1';
 SQL
-sql snomtastic < 005_solnetrosnomtasticdatabusiness/sql/schema.sql
-sql snomtastic < 005_solnetrosnomtasticdatabusiness/sql/seed.sql
+sql snomtastic < solnetro.snomtastic.data/sql/schema.sql
+sql snomtastic < solnetro.snomtastic.data/sql/seed.sql
 echo "MariaDB on 127.0.0.1:3307, database snomtastic loaded"
