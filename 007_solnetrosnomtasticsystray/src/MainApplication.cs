@@ -133,7 +133,7 @@ namespace solnetro.snomtastic.systray
 
             cmMain.Items.AddRange(new ToolStripItem[] {
                 /*0*/new ToolStripMenuItem("Check Password", MenuImages[0], new System.EventHandler(this.miPass_Click)),
-                /*1*/new ToolStripMenuItem("Re-register Phone", MenuImages[1], new System.EventHandler(this.miUser_Click)),
+                /*1*/new ToolStripMenuItem("Re-register Phone", MenuImages[1], new System.EventHandler(this.miReregister_Click)),
                 /*2*/new ToolStripMenuItem("Reboot Phone", MenuImages[2], new System.EventHandler(this.miBoot_Click)),
                 new ToolStripSeparator(),
                 ddCommunicatorToast,
@@ -211,7 +211,7 @@ namespace solnetro.snomtastic.systray
             CheckUser(true);
         }
 
-        protected void miUser_Click(object sender, EventArgs e)
+        protected void miReregister_Click(object sender, EventArgs e)
         {
             SendPhoneCommand(UserService.CommandType.Reregister);
         }
@@ -319,7 +319,7 @@ namespace solnetro.snomtastic.systray
                 try { userSID = WindowsIdentity.GetCurrent().User.ToString(); }
                 catch (NotImplementedException)
                 {
-                    // No Windows sign-in (Mono): the tray's own key stands in for the user's name and SID.
+                    // Without a Windows SID (Mono), the user's name and SID are read from the tray's own key.
                     userName = (String)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\SOLNETRO\Snomtastic", "UserName", null) ?? userName;
                     userSID = (String)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\SOLNETRO\Snomtastic", "UserSID", null);
                 }
@@ -340,7 +340,7 @@ namespace solnetro.snomtastic.systray
             }
 
             ToolStripItem[] tsi = cmMain.Items.Find(sMenuItemName, false);
-            if (tsi != null) { if (tsi[0] != null) { ((ToolStripMenuItem)tsi[0]).Image = MenuImages[(int)mode + 5]; } }
+            if (tsi != null) { if (tsi[0] != null) { tsi[0].Image = MenuImages[(int)mode + 5]; } }
 
             return mode;
         }
@@ -462,7 +462,7 @@ namespace solnetro.snomtastic.systray
             tbMain.Controls.Add(tsPhone);
             tbMain.Controls.Add(tsClose);
 
-            tbMain.KeepVisibleOnMousOver = false;
+            tbMain.KeepVisibleOnMouseOver = false;
             tbMain.ReShowOnMouseOver = false;
         }
 
@@ -538,7 +538,7 @@ namespace solnetro.snomtastic.systray
         private void PhoneOffHook()
         {
             HttpWebRequest req = (HttpWebRequest)WebRequest.Create("https://" + userPhone.PhoneIp + "/command.htm?key=SPEAKER");
-            req.ServerCertificateValidationCallback = delegate(Object O, System.Security.Cryptography.X509Certificates.X509Certificate X, System.Security.Cryptography.X509Certificates.X509Chain X1, System.Net.Security.SslPolicyErrors S)
+            req.ServerCertificateValidationCallback = delegate(Object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors)
             {
                 return true;
             };
@@ -551,9 +551,8 @@ namespace solnetro.snomtastic.systray
             {
                 WebResponse res = req.GetResponse(); res.Close();
             }
-            catch (Exception ex)
+            catch
             {
-                String s = ex.Message;
             }
 
         }

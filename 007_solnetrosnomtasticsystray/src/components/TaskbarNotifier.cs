@@ -19,7 +19,7 @@ namespace solnetro.snomtastic.systray.components
         private int hideStep = 1;
         private int stayMs;
 
-        public bool KeepVisibleOnMousOver { get; set; }
+        public bool KeepVisibleOnMouseOver { get; set; }
         public bool ReShowOnMouseOver { get; set; }
 
         public TaskbarStates TaskbarState
@@ -97,7 +97,7 @@ namespace solnetro.snomtastic.systray.components
                     break;
 
                 case TaskbarStates.visible:
-                    if (KeepVisibleOnMousOver && mouseOver)
+                    if (KeepVisibleOnMouseOver && mouseOver)
                         break;
                     taskbarState = TaskbarStates.disappearing;
                     timer.Interval = TickMs;
