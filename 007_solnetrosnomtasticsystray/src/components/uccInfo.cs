@@ -229,7 +229,7 @@ namespace solnetro.snomtastic.systray.components
 
 
             IUccServerSignalingSettings ss = (IUccServerSignalingSettings)endpoint;
-            UccCredential cred = (UccCredential)ss.CredentialCache.DefaultCredential;
+            UccCredential cred = ss.CredentialCache.DefaultCredential;
             ss.CredentialCache.SetCredential("*", cred);
             // select a transport mode
             ss.Server = ss.CreateSignalingServer(ServerName, Transport == "TCP" ? UCC_TRANSPORT_MODE.UCCTM_TCP : UCC_TRANSPORT_MODE.UCCTM_TLS);
