@@ -16,4 +16,4 @@ m.SetValue(\"ValidateInterval\", \"${TRAY_INTERVAL:-60}\");
 Microsoft.Win32.RegistryKey u = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@\"Software\SOLNETRO\Snomtastic\");
 u.SetValue(\"UserName\", \"$user@example.test\");
 u.SetValue(\"UserSID\", \"$sid\");"
-exec mono 007_solnetrosnomtasticsystray/bin/Debug/solnetro.snomtastic.systray.exe
+exec mono solnetro.snomtastic.systray/bin/Debug/solnetro.snomtastic.systray.exe
