@@ -172,8 +172,6 @@ namespace solnetro.snomtastic.web
 
         private void SendPhoneCommand(PhoneCommand.CommandType cmd)
         {
-            RijndaelEnhanced rk = new RijndaelEnhanced();
-
             PhoneCommand pc = new PhoneCommand(pi, cmd);
             pc.SendCommand();
         }
