@@ -72,8 +72,8 @@ namespace solnetro.snomtastic.web
         {
             Response.ContentType = "text/xml";
             Response.ContentEncoding = Encoding.UTF8;
-            Guid phoneId = new Guid();
-            Guid phoneUserId = new Guid();
+            Guid phoneId = Guid.Empty;
+            Guid phoneUserId = Guid.Empty;
             if (Phone != null)
             {
                 phoneId = Phone.PhoneId;
@@ -247,9 +247,9 @@ namespace solnetro.snomtastic.web
 
         #region Support Functions
 
-        private PhoneFailMode PhoneFail(out string FailMessage, out string ErrorType)
+        private PhoneFailMode PhoneFail(out string FailMessage, out string EventType)
         {
-            ErrorType = "Error";
+            EventType = "Error";
             if (Phone == null)
             {
                 FailMessage = "Phone not registered.";
@@ -258,7 +258,7 @@ namespace solnetro.snomtastic.web
             if (dbUser == null)
             {
                 FailMessage = "No user assigned to phone.";
-                ErrorType = "Information";
+                EventType = "Information";
                 if (ac.GetItemValue("enableErrorMode").ToLower() == "true")
                     return PhoneFailMode.ErrorOn;
                 else
@@ -289,15 +289,7 @@ namespace solnetro.snomtastic.web
         private PhoneInfo GetPhoneInfo()
         {
             PhoneController pc = new PhoneController();
-            PhoneInfo pi = pc.SelectPhoneByMacAddress(macAddress);
-            if (pi != null)
-            {
-                return pi;
-            }
-            else
-            {
-                return null;
-            }
+            return pc.SelectPhoneByMacAddress(macAddress);
         }
 
         #endregion
@@ -326,11 +318,7 @@ namespace solnetro.snomtastic.web
             adSecurity asecurity = new adSecurity();
             if (upn != string.Empty)
             {
-                DirectoryEntry user = asecurity.GetUserByUPN(upn);
-                if (user != null)
-                {
-                    return user;
-                }
+                return asecurity.GetUserByUPN(upn);
             }
             return null;
         }
