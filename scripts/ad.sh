@@ -34,5 +34,5 @@ for _ in $(seq 120); do
   (exec 3<> /dev/tcp/127.0.0.1/389) 2> /dev/null && break
   sleep 1
 done
-SECRET_adPassword="$ADMIN_PASS" csharp -r:006_solnetrosnomtastic/phone/bin/solnetro.snomtastic.data.dll scripts/secrets.cs
+SECRET_adPassword="$ADMIN_PASS" csharp -r:solnetro.snomtastic/phone/bin/solnetro.snomtastic.data.dll scripts/secrets.cs
 echo "Samba AD DC (EXAMPLE.TEST) LDAP on 127.0.0.1:389"

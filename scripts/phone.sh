@@ -18,7 +18,7 @@ if [ ! -f "$DIR/cert.pem" ]; then
   openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=127.0.0.1 \
     -keyout "$DIR/key.pem" -out "$DIR/cert.pem" 2> /dev/null
 fi
-SECRET_http_pass="$HTTP_PASS" csharp -r:006_solnetrosnomtastic/phone/bin/solnetro.snomtastic.data.dll scripts/secrets.cs
+SECRET_http_pass="$HTTP_PASS" csharp -r:solnetro.snomtastic/phone/bin/solnetro.snomtastic.data.dll scripts/secrets.cs
 
 setsid python3 stubs/phone/phone.py "$DIR/cert.pem" "$DIR/key.pem" "$RUN_DIR/phone-requests.log" \
   "$(mariadb --no-defaults --socket="$RUN_DIR/mariadb/mysqld.sock" -uroot -N snomtastic \

@@ -8,7 +8,7 @@ using solnetro.snomtastic.data.business;
 using solnetro.snomtastic.data.security;
 PropertyInfo noCopy = typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance);
 var setup = (AppDomainSetup)noCopy.GetValue(AppDomain.CurrentDomain);
-setup.ConfigurationFile = Path.GetFullPath("006_solnetrosnomtastic/phone/web.config");
+setup.ConfigurationFile = Path.GetFullPath("solnetro.snomtastic/phone/web.config");
 var crypt = new RijndaelEnhanced();
 foreach (AppConfigInfo item in new AppConfigController().SelectAppConfigs())
 {
