@@ -9,7 +9,7 @@ namespace solnetro.snomtastic.admin.components
         private string _actionName;
         private string _actionText;
         private string _actionImage;
-        private string _actionClick;
+        private string _actionConfirm;
         private bool _actionVisible;
         private bool _causesValidation;
 
@@ -31,10 +31,10 @@ namespace solnetro.snomtastic.admin.components
             set { _actionImage = value; }
         }
 
-        public string ActionClick
+        public string ActionConfirm
         {
-            get { return _actionClick; }
-            set { _actionClick = value; }
+            get { return _actionConfirm; }
+            set { _actionConfirm = value; }
         }
 
         public bool ActionVisible
@@ -58,24 +58,24 @@ namespace solnetro.snomtastic.admin.components
             ActionName = actionName;
             ActionText = actionText;
             ActionImage = actionImage;
-            ActionClick = "";
+            ActionConfirm = "";
             ActionVisible = true;
             CausesValidation = false;
         }
 
         /// <summary>
-        /// ActionClick holds the confirmation text; an empty string means none is shown.
+        /// ActionConfirm holds the confirmation text; an empty string means none is shown.
         /// </summary>
         public ActionInfo(string actionName,
                             string actionText,
                             string actionImage,
-                            string actionClick,
+                            string actionConfirm,
                             bool actionVisible)
         {
             ActionName = actionName;
             ActionText = actionText;
             ActionImage = actionImage;
-            ActionClick = actionClick;
+            ActionConfirm = actionConfirm;
             ActionVisible = actionVisible;
             CausesValidation = false;
         }
@@ -87,14 +87,14 @@ namespace solnetro.snomtastic.admin.components
         public ActionInfo(string actionName,
                             string actionText,
                             string actionImage,
-                            string actionClick,
+                            string actionConfirm,
                             bool actionVisible,
                             bool causesValidation)
         {
             ActionName = actionName;
             ActionText = actionText;
             ActionImage = actionImage;
-            ActionClick = actionClick;
+            ActionConfirm = actionConfirm;
             ActionVisible = actionVisible;
             CausesValidation = causesValidation;
         }

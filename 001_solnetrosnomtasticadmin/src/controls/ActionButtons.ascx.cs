@@ -43,11 +43,11 @@ namespace solnetro.snomtastic.admin.controls
                 lb.Click += new EventHandler(lb_Click);
                 lb.CausesValidation = ai.CausesValidation;
 
-                if (!string.IsNullOrEmpty(ai.ActionClick))
+                if (!string.IsNullOrEmpty(ai.ActionConfirm))
                 {
                     // The confirm text is placed inside single quotes unescaped, so it must not
                     // contain an apostrophe.
-                    lb.OnClientClick = "javascript:return(window.confirm('" + ai.ActionClick + "'))";
+                    lb.OnClientClick = "javascript:return(window.confirm('" + ai.ActionConfirm + "'))";
                 }
 
                 li.Controls.Add(lb);

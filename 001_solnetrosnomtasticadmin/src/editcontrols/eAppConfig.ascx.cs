@@ -153,9 +153,9 @@ namespace solnetro.snomtastic.admin.editcontrols
         {
             get
             {
-                List<ActionInfo> ac = new List<ActionInfo>();
-                ac.Add(new ActionInfo("Save", "Save Settings", "~/images/icons/save.png"));
-                return ac;
+                List<ActionInfo> actions = new List<ActionInfo>();
+                actions.Add(new ActionInfo("Save", "Save Settings", "~/images/icons/save.png"));
+                return actions;
             }
         }
         #endregion

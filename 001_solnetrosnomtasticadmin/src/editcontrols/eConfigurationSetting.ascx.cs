@@ -279,13 +279,13 @@ using solnetro.snomtastic.data.business;
         {
             get
             {
-                List<ActionInfo> cs = new List<ActionInfo>();
-                cs.Add(new ActionInfo("Save", "Save Changes", "~/images/icons/save.png", "", true, true));
+                List<ActionInfo> actions = new List<ActionInfo>();
+                actions.Add(new ActionInfo("Save", "Save Changes", "~/images/icons/save.png", "", true, true));
                 // Delete clears the value row for this configuration only; the setting definition
                 // stays.
-                cs.Add(new ActionInfo("Delete", "Clear Setting", "~/images/icons/delete.png", "Are you sure you wish to clear this setting?", IsNewItem == false));
-                cs.Add(new ActionInfo("Return", "Return", "~/images/icons/undo.png"));
-                return cs;
+                actions.Add(new ActionInfo("Delete", "Clear Setting", "~/images/icons/delete.png", "Are you sure you wish to clear this setting?", IsNewItem == false));
+                actions.Add(new ActionInfo("Return", "Return", "~/images/icons/undo.png"));
+                return actions;
             }
         }
         #endregion

@@ -30,11 +30,11 @@ namespace solnetro.snomtastic.admin.editcontrols
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            var cctrl2 = new ConfigurationController();
-            var c = cctrl2.SelectConfiguration(ActiveItemId);
-            if (c != null)
+            var configController = new ConfigurationController();
+            var config = configController.SelectConfiguration(ActiveItemId);
+            if (config != null)
             {
-                lblHeaderLeft.Text = "Configuration - " + c.Name;
+                lblHeaderLeft.Text = "Configuration - " + config.Name;
             }
         }
         

@@ -38,9 +38,9 @@ namespace solnetro.snomtastic.admin.editcontrols {
         }
 
         public void BindGridItems() {
-            ConfigurationController formController = new ConfigurationController();
-            List<ConfigurationInfo> formList = formController.SelectConfigurations("Name Asc");
-            rgListItems.DataSource = formList;
+            ConfigurationController configController = new ConfigurationController();
+            List<ConfigurationInfo> configs = configController.SelectConfigurations("Name Asc");
+            rgListItems.DataSource = configs;
             rgListItems.DataBind();
         }
 

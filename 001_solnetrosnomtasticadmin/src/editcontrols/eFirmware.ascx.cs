@@ -89,7 +89,7 @@ namespace solnetro.snomtastic.admin.editcontrols
         /// </summary>
         protected void ibUpdateFiles_Click(object sender, ImageClickEventArgs e)
         {
-            bindFirmWareFiles();
+            bindFirmwareFiles();
             //select new item
             if (ddFiles.FindItemByValue(hfFileUploaded.Value) != null)
                 ddFiles.FindItemByValue(hfFileUploaded.Value).Selected = true;
@@ -160,11 +160,11 @@ namespace solnetro.snomtastic.admin.editcontrols
             if (fi.UpgardeTo != new Guid() && ddFirmware.Items.FindItemByValue(fi.UpgardeTo.ToString() ) != null)
                 ddFirmware.Items.FindItemByValue(fi.UpgardeTo.ToString()).Selected = true;
             //bind firmware files
-            bindFirmWareFiles();
+            bindFirmwareFiles();
             if (fi.FileUrl != string.Empty && ddFiles.Items.FindItemByValue(fi.FileUrl) != null)
                 ddFiles.Items.FindItemByValue(fi.FileUrl.ToString()).Selected = true;
         }
-        public void bindFirmWareFiles()
+        public void bindFirmwareFiles()
         {
             //bind firmware files
             ddFiles.DataSource = GetFirmwareFiles();

@@ -182,11 +182,11 @@ namespace solnetro.snomtastic.admin.editcontrols
         {
             get
             {
-                List<ActionInfo> gi = new List<ActionInfo>();
-                gi.Add(new ActionInfo("Save", "Save Changes", "~/images/icons/save.png", "", true, true));
-                gi.Add(new ActionInfo("Delete", "Delete Group", "~/images/icons/delete.png", "Are you sure you want to delete this group", IsNewItem == false));
-                gi.Add(new ActionInfo("Return", "Return", "~/images/icons/undo.png"));
-                return gi;
+                List<ActionInfo> actions = new List<ActionInfo>();
+                actions.Add(new ActionInfo("Save", "Save Changes", "~/images/icons/save.png", "", true, true));
+                actions.Add(new ActionInfo("Delete", "Delete Group", "~/images/icons/delete.png", "Are you sure you want to delete this group", IsNewItem == false));
+                actions.Add(new ActionInfo("Return", "Return", "~/images/icons/undo.png"));
+                return actions;
             }
         }
         #endregion

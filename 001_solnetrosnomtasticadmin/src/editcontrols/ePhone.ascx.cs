@@ -227,11 +227,11 @@ namespace solnetro.snomtastic.admin.editcontrols
 
             if (pi != null)
             {
-                PhoneCommand pd = new PhoneCommand(pi, cmd);
+                PhoneCommand command = new PhoneCommand(pi, cmd);
                 Thread nThread;
                 // The command runs on its own thread, so the request returns without waiting and a
                 // send error is not seen by the page.
-                nThread = new Thread(new ThreadStart(pd.SendCommand));
+                nThread = new Thread(new ThreadStart(command.SendCommand));
                 nThread.Start();
 
                 // Factory reset clears the stored HTTP client password right after the send thread

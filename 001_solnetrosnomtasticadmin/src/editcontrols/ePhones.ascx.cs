@@ -110,8 +110,8 @@ namespace solnetro.snomtastic.admin.editcontrols
             {
                 // The phone is read by the row's data key, as rows kept from the page carry no
                 // DataItem.
-                PhoneCommand pc = new PhoneCommand(new PhoneController().SelectPhone(new Guid(item.GetDataKeyValue("PhoneId").ToString())), cmd);
-                Thread thread = new Thread(new ThreadStart(pc.SendCommand));
+                PhoneCommand command = new PhoneCommand(new PhoneController().SelectPhone(new Guid(item.GetDataKeyValue("PhoneId").ToString())), cmd);
+                Thread thread = new Thread(new ThreadStart(command.SendCommand));
                 thread.Start();
             }
         }

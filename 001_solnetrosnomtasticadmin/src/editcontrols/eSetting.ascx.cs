@@ -71,14 +71,14 @@ namespace solnetro.snomtastic.admin.editcontrols {
         #region Public Methods
 
         private void bindItem() {
-            SettingController attribController = new SettingController();
-            SettingInfo attrib = attribController.SelectSetting(ActiveItemId);
-            if (attrib != null) {
-                lblHeaderRight.Text = attrib.Name;
-                txtName.Text = attrib.Name;
-                txtIndex.Text = attrib.SettingIndex.ToString();
-                chkEncrypted.Checked = attrib.Encrypted;
-                bindLists(attrib);
+            SettingController settingController = new SettingController();
+            SettingInfo setting = settingController.SelectSetting(ActiveItemId);
+            if (setting != null) {
+                lblHeaderRight.Text = setting.Name;
+                txtName.Text = setting.Name;
+                txtIndex.Text = setting.SettingIndex.ToString();
+                chkEncrypted.Checked = setting.Encrypted;
+                bindLists(setting);
             }
         }
 

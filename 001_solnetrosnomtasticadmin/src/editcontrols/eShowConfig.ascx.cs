@@ -103,7 +103,7 @@ namespace solnetro.snomtastic.admin.editcontrols
         {
             PhoneController oPhone = new PhoneController();
             PhoneInfo phone = oPhone.SelectPhone(SelectedItemId);
-            List<ConfigurationSettingInfo> cols = new List<ConfigurationSettingInfo>();
+            List<ConfigurationSettingInfo> settings = new List<ConfigurationSettingInfo>();
             // The result stays empty when there is no phone or no user, so the grid then shows no
             // rows.
             if (phone != null)
@@ -135,7 +135,7 @@ namespace solnetro.snomtastic.admin.editcontrols
                                     // The definition's Encrypted flag is passed along, so the
                                     // formatter knows whether the value is encrypted.
                                     item.Value = common.GetFormattedValue(item, user, oADUser, phone.MacAddress, phone.IpAddress, si.Encrypted, false);
-                                    cols.Add(item);
+                                    settings.Add(item);
                                 }
                             }
                         }
@@ -146,9 +146,9 @@ namespace solnetro.snomtastic.admin.editcontrols
             // controller.
             if (sort != string.Empty)
             {
-                cols.Sort(new ConfigurationSettingComparerBI(sort));
+                settings.Sort(new ConfigurationSettingComparerBI(sort));
             }
-            rgListItems.DataSource = cols;
+            rgListItems.DataSource = settings;
             rgListItems.DataBind();
         }
         private DirectoryEntry GetADUser(string upn)

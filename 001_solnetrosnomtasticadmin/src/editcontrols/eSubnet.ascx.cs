@@ -83,7 +83,7 @@ namespace solnetro.snomtastic.admin.editcontrols
 
                 // Must run after txtIP is filled, because the mask list is built from the IP typed
                 // in that box.
-                bindSubnets(si.Mask);
+                bindMasks(si.Mask);
                 this.txtIPStart.Text = si.StartIP;
                 this.txtIPEnd.Text = si.EndIP;
 
@@ -96,7 +96,7 @@ namespace solnetro.snomtastic.admin.editcontrols
         /// Rebuilds the mask list: the class mask first, then longer prefixes up to /30. List
         /// positions must match the arithmetic in GetIPTool.
         /// </summary>
-        private void bindSubnets(string mask)
+        private void bindMasks(string mask)
         {
             IPTool tool = new IPTool(txtIP.Text);
             this.ddMasks.Items.Clear();
@@ -207,7 +207,7 @@ namespace solnetro.snomtastic.admin.editcontrols
         }
 
         /// <summary>
-        /// Turns a mask list index back into a prefix, mirroring bindSubnets: index 1 is class
+        /// Turns a mask list index back into a prefix, mirroring bindMasks: index 1 is class
         /// prefix + 1, or + 2 when isFirstSubNetBit is false, e.g. class 24 → /25 or /26.
         /// </summary>
         private IPTool GetIPTool(string ipAddress, int maskIndex)
@@ -265,7 +265,7 @@ namespace solnetro.snomtastic.admin.editcontrols
         {
             // The mask list is rebuilt before reading SelectedIndex, so the range is computed from
             // the default selection, not the old one.
-            bindSubnets(String.Empty);
+            bindMasks(String.Empty);
 
             IPTool tool = GetIPTool(txtIP.Text, this.ddMasks.SelectedIndex); 
             string[] ipRange =  tool.getNetworkIPRange();

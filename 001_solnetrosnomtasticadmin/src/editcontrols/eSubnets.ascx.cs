@@ -62,14 +62,14 @@ namespace solnetro.snomtastic.admin.editcontrols
 
             // Subnets without a configuration keep whatever Configuration text the data layer gave
             // them, and so do those whose configuration can no longer be found.
-            foreach (SubnetInfo gi in li)
+            foreach (SubnetInfo subnet in li)
             {
-                if (gi.ConfigurationId != Guid.Empty)
+                if (subnet.ConfigurationId != Guid.Empty)
                 {
-                    cfgInfo = cctrl.SelectConfiguration(gi.ConfigurationId);
+                    cfgInfo = cctrl.SelectConfiguration(subnet.ConfigurationId);
                     if (cfgInfo != null)
                     {
-                        gi.Configuration = cfgInfo.Name;
+                        subnet.Configuration = cfgInfo.Name;
                     }
                 } 
             }

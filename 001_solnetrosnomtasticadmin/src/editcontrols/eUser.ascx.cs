@@ -280,13 +280,13 @@ namespace solnetro.snomtastic.admin.editcontrols
         {
             get
             {
-                List<ActionInfo> ul = new List<ActionInfo>();
-                ul.Add(new ActionInfo("Save", "Save User", "~/images/icons/save.png", "", true, true));
+                List<ActionInfo> actions = new List<ActionInfo>();
+                actions.Add(new ActionInfo("Save", "Save User", "~/images/icons/save.png", "", true, true));
                 // Delete is offered only once the user exists, since IsNewItem means the hidden id
                 // is empty.
-                ul.Add(new ActionInfo("Delete", "Delete User", "~/images/icons/delete.png", "Are you sure you want to delete this User", IsNewItem == false));
-                ul.Add(new ActionInfo("Return", "Return", "~/images/icons/undo.png"));
-                return ul;
+                actions.Add(new ActionInfo("Delete", "Delete User", "~/images/icons/delete.png", "Are you sure you want to delete this User", IsNewItem == false));
+                actions.Add(new ActionInfo("Return", "Return", "~/images/icons/undo.png"));
+                return actions;
             }
         }
         #endregion
