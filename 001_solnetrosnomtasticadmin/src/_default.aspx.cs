@@ -141,7 +141,7 @@ namespace solnetro.snomtastic.admin {
         {
             SiteNavController oNav = new SiteNavController();
             // A node's Value holds a SiteNavId Guid, set by BuildTree; any other value throws.
-            Guid id = new Guid(((Telerik.Web.UI.ControlItem)(e.Node)).Value);
+            Guid id = new Guid(e.Node.Value);
             List<SiteNavInfo> l = oNav.GetSiteNavigationElements();
             string controlUrl = string.Empty;
             foreach (SiteNavInfo sn in l)
@@ -162,9 +162,9 @@ namespace solnetro.snomtastic.admin {
         protected void rtNavigation_NodeDataBound(object sender, Telerik.Web.UI.RadTreeNodeEventArgs e)
         {
             // The icon path prefix is added only when the item actually has an image name.
-            if (((SiteNavInfo)((Telerik.Web.UI.ControlItem)(e.Node)).DataItem).ImageUrl != string.Empty)
+            if (((SiteNavInfo)e.Node.DataItem).ImageUrl != string.Empty)
             {
-                ((Telerik.Web.UI.NavigationItem)(e.Node)).ImageUrl = eIconPath + ((SiteNavInfo)((Telerik.Web.UI.ControlItem)(e.Node)).DataItem).ImageUrl;
+                e.Node.ImageUrl = eIconPath + ((SiteNavInfo)e.Node.DataItem).ImageUrl;
             }
         }
 

@@ -59,7 +59,6 @@ namespace solnetro.snomtastic.admin.editcontrols
         /// </summary>
         void SaveSettings()
         {
-            AppConfig ac = new AppConfig();
             RijndaelEnhanced re = new RijndaelEnhanced();
             AppConfigController aCont = new AppConfigController();
 

@@ -138,8 +138,6 @@ using solnetro.snomtastic.data.business;
                 {
                     chkActive.Checked = configurationSettingInfo.Active;
 
-                    string val = configurationSettingInfo.Value;
-
                     if (sInfo.Encrypted == false)
                     {
                         txtValue.Text = configurationSettingInfo.Value;

@@ -32,7 +32,7 @@ namespace solnetro.snomtastic.admin.editcontrols {
                 // Cancelling stops the grid's built-in edit mode; a row's edit command instead
                 // navigates to that configuration's settings.
                 e.Canceled = true;
-                Guid selectedItemId = new Guid(((GridDataItem)rgListItems.Items[e.Item.ItemIndex]).GetDataKeyValue("ConfigurationId").ToString());
+                Guid selectedItemId = new Guid(rgListItems.Items[e.Item.ItemIndex].GetDataKeyValue("ConfigurationId").ToString());
                 RaiseNavEvent(this, new NavEventArgs("eConfigurationSettings", selectedItemId));
             }
         }

@@ -162,7 +162,7 @@ namespace solnetro.snomtastic.admin.editcontrols
             //bind firmware files
             bindFirmwareFiles();
             if (fi.FileUrl != string.Empty && ddFiles.Items.FindItemByValue(fi.FileUrl) != null)
-                ddFiles.Items.FindItemByValue(fi.FileUrl.ToString()).Selected = true;
+                ddFiles.Items.FindItemByValue(fi.FileUrl).Selected = true;
         }
         public void bindFirmwareFiles()
         {

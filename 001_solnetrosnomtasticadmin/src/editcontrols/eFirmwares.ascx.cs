@@ -35,7 +35,7 @@ namespace solnetro.snomtastic.admin.editcontrols
             if (e.CommandName == "EditItem")
             {
                 // Requires "FirmwareId" to be declared as a data key name on the grid.
-                Guid id = new Guid(((GridEditableItem)rgListItems.Items[e.Item.ItemIndex]).GetDataKeyValue("FirmwareId").ToString());
+                Guid id = new Guid(rgListItems.Items[e.Item.ItemIndex].GetDataKeyValue("FirmwareId").ToString());
                 RaiseNavEvent(this, new NavEventArgs("eFirmware", id));
             }
         }

@@ -42,7 +42,7 @@ namespace solnetro.snomtastic.admin.editcontrols
                 // Cancelling stops the grid's inline editor; editing is done on the eGroup control
                 // instead.
                 e.Canceled = true;
-                Guid itemId = new Guid(((GridEditableItem)rgListItems.Items[e.Item.ItemIndex]).GetDataKeyValue("GroupId").ToString());
+                Guid itemId = new Guid(rgListItems.Items[e.Item.ItemIndex].GetDataKeyValue("GroupId").ToString());
                 RaiseNavEvent(this, new solnetro.snomtastic.admin.components.NavEventArgs("eGroup", itemId));
             }
         }

@@ -50,7 +50,6 @@ namespace solnetro.snomtastic.admin.editcontrols
         {
             ModelController ctrl = new ModelController();
             ModelInfo ci = ctrl.SelectModel(ActiveItemId);
-            ConfigurationController cctrl = new ConfigurationController();
             if (ci != null)
             {
                 lblHeaderRight.Text = ci.Name;

@@ -94,9 +94,8 @@ namespace solnetro.snomtastic.admin.editcontrols
                 // The MAC is HTML-encoded for the header label.
                 this.lblHeaderLeft.Text = "Phone - " + HttpUtility.HtmlEncode(pi.MacAddress);
                 this.lblHeaderRight.Text = "[No User]";    
-                Guid id = pi.UserId;
                 UserController uc = new UserController();
-                UserInfo u = uc.SelectUser(id);
+                UserInfo u = uc.SelectUser(pi.UserId);
                 if (u != null)
                     this.lblHeaderRight.Text = u.UserName;
                 bindLists(pi);

@@ -105,7 +105,6 @@ namespace solnetro.snomtastic.admin.editcontrols
         /// </summary>
         private void SendPhoneCommand(PhoneCommand.CommandType cmd)
         {
-            RijndaelEnhanced rme = new RijndaelEnhanced();
             foreach (GridDataItem item in rgListItems.SelectedItems)
             {
                 // The phone is read by the row's data key, as rows kept from the page carry no

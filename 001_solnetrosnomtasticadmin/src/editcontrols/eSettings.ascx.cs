@@ -117,7 +117,7 @@ namespace solnetro.snomtastic.admin.editcontrols
                 // Cancelled so the grid stays out of inline edit mode; editing opens the
                 // single-setting screen instead.
                 e.Canceled = true;
-                Guid activeItemID = new Guid((((this.rgListItems.Items[e.Item.ItemIndex] as GridEditableItem).GetDataKeyValue("SettingId"))).ToString());
+                Guid activeItemID = new Guid(this.rgListItems.Items[e.Item.ItemIndex].GetDataKeyValue("SettingId").ToString());
                 this.RaiseNavEvent(this, new NavEventArgs("eSetting", activeItemID));
             }
         }

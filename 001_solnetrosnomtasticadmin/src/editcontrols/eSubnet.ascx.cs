@@ -215,9 +215,8 @@ namespace solnetro.snomtastic.admin.editcontrols
             IPTool tool = new IPTool(ipAddress);
             if (maskIndex > 0)
             {
-                int index = maskIndex;
-                int prefix = index + tool.getNetworkClassPrefix();
-                if (index > 0 && !tool.isFirstSubNetBit())
+                int prefix = maskIndex + tool.getNetworkClassPrefix();
+                if (maskIndex > 0 && !tool.isFirstSubNetBit())
                     prefix = prefix + 1;
 
                 tool.setNetworkPrefix(prefix);

@@ -45,7 +45,7 @@ namespace solnetro.snomtastic.admin.editcontrols
                 e.Canceled = true;
                 // The row's SubnetId data key is the only link from the grid row to the record
                 // being edited.
-                Guid itemId = new Guid(((GridEditableItem)rgListItems.Items[e.Item.ItemIndex]).GetDataKeyValue("SubnetId").ToString());
+                Guid itemId = new Guid(rgListItems.Items[e.Item.ItemIndex].GetDataKeyValue("SubnetId").ToString());
                 RaiseNavEvent(this, new solnetro.snomtastic.admin.components.NavEventArgs("eSubnet", itemId));
             }
         }

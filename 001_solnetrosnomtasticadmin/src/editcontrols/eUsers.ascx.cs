@@ -44,7 +44,7 @@ namespace solnetro.snomtastic.admin.editcontrols
                 e.Canceled = true;
                 // The id comes from the grid's data key, which only works while "UserId" is
                 // declared as a key name on the grid.
-                Guid id = new Guid(((GridEditableItem)rgListItems.Items[e.Item.ItemIndex]).GetDataKeyValue("UserId").ToString());
+                Guid id = new Guid(rgListItems.Items[e.Item.ItemIndex].GetDataKeyValue("UserId").ToString());
                 RaiseNavEvent(this, new NavEventArgs("eUser", id));
             }
         }
