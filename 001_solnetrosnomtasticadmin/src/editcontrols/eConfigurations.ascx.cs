@@ -28,7 +28,7 @@ namespace solnetro.snomtastic.admin.editcontrols {
         }
 
         protected void rgListItems_ItemCommand(object source, GridCommandEventArgs e) {
-            if (e.CommandName == "Edit") {
+            if (e.CommandName == RadGrid.EditCommandName) {
                 // Cancelling stops the grid's built-in edit mode; a row's edit command instead
                 // navigates to that configuration's settings.
                 e.Canceled = true;

@@ -28,7 +28,7 @@ namespace solnetro.snomtastic.admin.editcontrols
         public bool IsNewItem 
         {
             // The empty Guid marks a firmware that has not been saved yet.
-            get { return ActiveItemId == new Guid(); }
+            get { return ActiveItemId == Guid.Empty; }
         }
         /// <summary>
         /// The id is kept in a hidden field so it survives postbacks after the ItemId passed in on
@@ -42,7 +42,7 @@ namespace solnetro.snomtastic.admin.editcontrols
                 if (hfItemId.Value != string.Empty)
                     return new Guid(hfItemId.Value);
                 else
-                    return new Guid();
+                    return Guid.Empty;
             } 
         }
         public Guid ModelId 
@@ -53,7 +53,7 @@ namespace solnetro.snomtastic.admin.editcontrols
                 if (hfModelId.Value != string.Empty)
                     return new Guid(hfModelId.Value);
                 else
-                    return new Guid();
+                    return Guid.Empty;
             }
         }
         protected void Page_Load(object sender, EventArgs e)
@@ -67,11 +67,11 @@ namespace solnetro.snomtastic.admin.editcontrols
             ibUpdateFiles.Click += new ImageClickEventHandler(ibUpdateFiles_Click);
             // ItemId and ParentId only overwrite the hidden fields when they are set, so values
             // already round-tripped are not cleared.
-            if (ItemId != new Guid())
+            if (ItemId != Guid.Empty)
                 ActiveItemId = ItemId;
-            if (ParentId != new Guid())
+            if (ParentId != Guid.Empty)
                 ModelId = ParentId;
-            if (ActiveItemId != new Guid())
+            if (ActiveItemId != Guid.Empty)
             {
                 bindItem();
             }
@@ -115,7 +115,7 @@ namespace solnetro.snomtastic.admin.editcontrols
         private void bindLists(FirmwareInfo fi)
         {
             //bind return to model
-            if (ModelId != new Guid())
+            if (ModelId != Guid.Empty)
             {
                 ModelController mctrl = new ModelController();
                 ModelInfo mi = mctrl.SelectModel(ModelId);
@@ -134,8 +134,8 @@ namespace solnetro.snomtastic.admin.editcontrols
             ddConfiguration.DataBind();
             // The "<None>" entry at index 0 carries the empty Guid; SaveItem treats index 0 as no
             // configuration.
-            ddConfiguration.Items.Insert(0, new RadComboBoxItem("<None>", (new Guid()).ToString()));
-            if(fi.ConfigurationId != new Guid() && ddConfiguration.Items.FindItemByValue(fi.ConfigurationId.ToString() ) != null)
+            ddConfiguration.Items.Insert(0, new RadComboBoxItem("<None>", Guid.Empty.ToString()));
+            if(fi.ConfigurationId != Guid.Empty && ddConfiguration.Items.FindItemByValue(fi.ConfigurationId.ToString() ) != null)
                 ddConfiguration.Items.FindItemByValue(fi.ConfigurationId.ToString()).Selected = true;
             //bind firmware
             FirmwareController fctrl = new FirmwareController();
@@ -148,7 +148,7 @@ namespace solnetro.snomtastic.admin.editcontrols
             {
                 if (f.FirmwareId == fi.FirmwareId) fwi = f;
             }
-            if (fwi.FirmwareId != new Guid())
+            if (fwi.FirmwareId != Guid.Empty)
             {
                 fis.Remove(fwi);
             }
@@ -156,8 +156,8 @@ namespace solnetro.snomtastic.admin.editcontrols
             ddFirmware.DataTextField = "Version";
             ddFirmware.DataValueField = "FirmwareId";
             ddFirmware.DataBind();
-            ddFirmware.Items.Insert(0, new RadComboBoxItem("<None>", (new Guid()).ToString()));
-            if (fi.UpgardeTo != new Guid() && ddFirmware.Items.FindItemByValue(fi.UpgardeTo.ToString() ) != null)
+            ddFirmware.Items.Insert(0, new RadComboBoxItem("<None>", Guid.Empty.ToString()));
+            if (fi.UpgardeTo != Guid.Empty && ddFirmware.Items.FindItemByValue(fi.UpgardeTo.ToString() ) != null)
                 ddFirmware.Items.FindItemByValue(fi.UpgardeTo.ToString()).Selected = true;
             //bind firmware files
             bindFirmwareFiles();
@@ -207,12 +207,12 @@ namespace solnetro.snomtastic.admin.editcontrols
                     fi.ConfigurationId = new Guid(ddConfiguration.SelectedValue);
                 }
                 else
-                    fi.ConfigurationId = new Guid();
+                    fi.ConfigurationId = Guid.Empty;
 
                 if (ddFirmware.SelectedIndex > 0)
                     fi.UpgardeTo = new Guid(ddFirmware.SelectedValue);
                 else
-                    fi.UpgardeTo = new Guid();
+                    fi.UpgardeTo = Guid.Empty;
                 if (ddFiles.SelectedValue != "")
                 {
                     fi.FileUrl = ddFiles.SelectedValue;

@@ -58,7 +58,7 @@ namespace solnetro.snomtastic.admin.editcontrols
             ConfigurationInfo cfgInfo;
             foreach (GroupInfo gi in li)
             {
-                if (gi.ConfigurationId != new Guid())
+                if (gi.ConfigurationId != Guid.Empty)
                 {
                     cfgInfo = cctrl.SelectConfiguration(gi.ConfigurationId);
                     if (cfgInfo != null)
@@ -93,7 +93,7 @@ namespace solnetro.snomtastic.admin.editcontrols
             switch (e.ActionName)
             {
                 case "Add":
-                    RaiseNavEvent(this, new solnetro.snomtastic.admin.components.NavEventArgs("eGroup", new Guid()));
+                    RaiseNavEvent(this, new solnetro.snomtastic.admin.components.NavEventArgs("eGroup", Guid.Empty));
                     break;
                 case "Edit":
                     if (rgListItems.SelectedValue != null)

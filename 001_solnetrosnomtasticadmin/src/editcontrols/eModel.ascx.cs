@@ -19,8 +19,8 @@ namespace solnetro.snomtastic.admin.editcontrols
         /// <summary>
         /// The empty Guid marks a model that has not been saved yet.
         /// </summary>
-        public bool IsNewItem { get { return ActiveItemId == new Guid(); } }
-        public Guid ActiveItemId { set { hfItemId.Value = value.ToString(); } get { if (hfItemId.Value != string.Empty) return new Guid(hfItemId.Value); else return new Guid(); } }
+        public bool IsNewItem { get { return ActiveItemId == Guid.Empty; } }
+        public Guid ActiveItemId { set { hfItemId.Value = value.ToString(); } get { if (hfItemId.Value != string.Empty) return new Guid(hfItemId.Value); else return Guid.Empty; } }
         
         #endregion
         protected void Page_Load(object sender, EventArgs e)
@@ -34,15 +34,15 @@ namespace solnetro.snomtastic.admin.editcontrols
         /// </summary>
         protected void Page_Init(object sender, EventArgs e)
         {
-            if (ItemId != new Guid())
+            if (ItemId != Guid.Empty)
                 ActiveItemId = ItemId;
-            if (ActiveItemId != new Guid())
+            if (ActiveItemId != Guid.Empty)
             {
                 bindItem();
             }
             else
             {
-                bindLists(new Guid());
+                bindLists(Guid.Empty);
             }
         }
         #region Bind Form
@@ -67,8 +67,8 @@ namespace solnetro.snomtastic.admin.editcontrols
              ddConfiguration.DataTextField = "Name";
              ddConfiguration.DataValueField = "ConfigurationId";
              ddConfiguration.DataBind();
-             ddConfiguration.Items.Insert(0, new RadComboBoxItem("<None>", (new Guid()).ToString()));
-            if(id != new Guid() && ddConfiguration.Items.FindItemByValue(id.ToString()) != null)
+             ddConfiguration.Items.Insert(0, new RadComboBoxItem("<None>", Guid.Empty.ToString()));
+            if(id != Guid.Empty && ddConfiguration.Items.FindItemByValue(id.ToString()) != null)
                 ddConfiguration.Items.FindItemByValue(id.ToString()).Selected = true;
 
         }
@@ -93,7 +93,7 @@ namespace solnetro.snomtastic.admin.editcontrols
                     ci.ConfigurationId = new Guid(ddConfiguration.SelectedValue);
                 }
                 else
-                    ci.ConfigurationId = new Guid();
+                    ci.ConfigurationId = Guid.Empty;
 
                 if (IsNewItem)
                 {
@@ -140,7 +140,7 @@ namespace solnetro.snomtastic.admin.editcontrols
                 case "Add":
                     // Add opens a new firmware, with the empty Guid as its id and this model as
                     // its parent.
-                    RaiseNavEvent(this, new solnetro.snomtastic.admin.components.NavEventArgs("eFirmware", new Guid(), ActiveItemId));
+                    RaiseNavEvent(this, new solnetro.snomtastic.admin.components.NavEventArgs("eFirmware", Guid.Empty, ActiveItemId));
                     break;
                 case "Return":
                     RaiseNavEvent(this, new solnetro.snomtastic.admin.components.NavEventArgs("eModels", ActiveItemId));

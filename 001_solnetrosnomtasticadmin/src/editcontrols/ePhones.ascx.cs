@@ -68,7 +68,7 @@ namespace solnetro.snomtastic.admin.editcontrols
             // The quick search's filter needs fresh data, because Page_Load does not rebind.
             if (e.CommandName == RadGrid.FilterCommandName) BindGridItems();
 
-            if (e.CommandName == "Edit")
+            if (e.CommandName == RadGrid.EditCommandName)
             {
                 e.Canceled = true;
                 // Rows kept from the page carry no DataItem, so the id is read from the data key.

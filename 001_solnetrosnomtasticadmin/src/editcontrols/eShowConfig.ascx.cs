@@ -66,12 +66,12 @@ namespace solnetro.snomtastic.admin.editcontrols
         protected void rgListItems_ItemCommand(object source, GridCommandEventArgs e)
         {
             // Sorting and filtering need fresh data, because Page_Load does not rebind.
-            if (e.CommandName == "Sort" || e.CommandName == "Filter")
+            if (e.CommandName == RadGrid.SortCommandName || e.CommandName == RadGrid.FilterCommandName)
             {
                 BindGridItems();
             }
 
-            if (e.CommandName == "Edit")
+            if (e.CommandName == RadGrid.EditCommandName)
             {
                 RaiseNavEvent(this, new NavEventArgs("ePhone", SelectedItemId));
             }

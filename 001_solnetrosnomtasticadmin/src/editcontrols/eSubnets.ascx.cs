@@ -86,7 +86,7 @@ namespace solnetro.snomtastic.admin.editcontrols
             ctrl.DeleteSubnet(id);
             // The empty Guid means no item is selected, so the list page opens afresh after the
             // delete.
-            RaiseNavEvent(this, new solnetro.snomtastic.admin.components.NavEventArgs("eSubnets", new Guid()));
+            RaiseNavEvent(this, new solnetro.snomtastic.admin.components.NavEventArgs("eSubnets", Guid.Empty));
         }
         #endregion
 
@@ -96,7 +96,7 @@ namespace solnetro.snomtastic.admin.editcontrols
             switch (e.ActionName)
             {
                 case "Add":
-                    RaiseNavEvent(this, new components.NavEventArgs("eSubnet", new Guid()));
+                    RaiseNavEvent(this, new components.NavEventArgs("eSubnet", Guid.Empty));
                     break;
                 case "Edit":
                     // SelectedValue is null when no row is selected, and then Edit and Delete do

@@ -37,7 +37,7 @@ namespace solnetro.snomtastic.admin.editcontrols
 
         protected void rgListItems_ItemCommand(object source, GridCommandEventArgs e)
         {
-            if (e.CommandName == "Edit")
+            if (e.CommandName == RadGrid.EditCommandName)
             {
                 // Cancelling stops the grid from entering its own inline edit mode; editing
                 // happens in the separate eUser control instead.
