@@ -8,7 +8,7 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 RUN_DIR="${RUN_DIR:-$PWD/.run}"
 DIR="$RUN_DIR/web"
-APPS="/phone:$PWD/solnetro.snomtastic/phone,/admin:$PWD/001_solnetrosnomtasticadmin"
+APPS="/phone:$PWD/solnetro.snomtastic/phone,/admin:$PWD/solnetro.snomtastic.admin"
 export MONO_IOMAP=all
 mkdir -p "$DIR" "$RUN_DIR/firmware"
 
