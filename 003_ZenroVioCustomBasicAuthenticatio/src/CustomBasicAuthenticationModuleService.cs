@@ -18,8 +18,7 @@ namespace ZenroVio.CustomBasicAuthentication.Management
                 // section object until Update saves it.
                 if (_config == null)
                 {
-                    ManagementConfiguration mc = this.ManagementUnit.Configuration;
-                    _config = (CustomBasicAuthenticationSection)mc.GetSection(CustomBasicAuthenticationSection.SectionName, typeof(CustomBasicAuthenticationSection));
+                    _config = (CustomBasicAuthenticationSection)this.ManagementUnit.Configuration.GetSection(CustomBasicAuthenticationSection.SectionName, typeof(CustomBasicAuthenticationSection));
                 }
                 
                 return _config;
