@@ -3,7 +3,8 @@
 # serving LDAP only on 127.0.0.1:389, with its state under $RUN_DIR/samba. When that folder is new the domain is
 # provisioned with the users alice, bob and carol (disabled), passwords Alice-Passw0rd, Bob-Passw0rd, Carol-Passw0rd
 # (userPrincipalName alice@example.test ...). The Administrator's password is stored into AppConfig adPassword,
-# encrypted by the application's own code; adRoot, adLogin and adFilter are seeded by 005's seed.sql.
+# encrypted by the application's own code; adRoot, adLogin and adFilter are seeded by
+# solnetro.snomtastic.data/sql/seed.sql.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 DIR="${RUN_DIR:-$PWD/.run}/samba"

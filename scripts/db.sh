@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts a private MariaDB on 127.0.0.1:3307 with its data under $RUN_DIR/mariadb (stopping the one a
 # previous run left); on the first start it creates the database and user snomtastic and loads the schema
-# and seed rows from 005 (delete $RUN_DIR/mariadb to start again from them).
+# and seed rows from solnetro.snomtastic.data/sql/ (delete $RUN_DIR/mariadb to start again from them).
 # The programs connect with: Server=127.0.0.1;Port=3307;Database=snomtastic;User ID=snomtastic;Password=snomtastic
 set -euo pipefail
 cd "$(dirname "$0")/.."

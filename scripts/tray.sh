@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts the tray program (007) for a directory user (default alice), against what scripts/start.sh runs.
+# Starts the tray program (solnetro.snomtastic.systray) for a directory user (default alice), against what scripts/start.sh runs.
 # It needs a display; with none: xvfb-run -a bash scripts/tray.sh [user]
 # First it writes the tray's settings into Mono's registry (files under ~/.mono/registry and /etc/mono/registry):
 # under the machine key UserServiceURL (the phone site) and ValidateInterval (seconds, TRAY_INTERVAL, default 60);

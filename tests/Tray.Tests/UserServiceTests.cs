@@ -36,7 +36,7 @@ namespace Tray.Tests
         static UserServiceTests()
         {
             // On Mono, System.Web's HttpRuntime (started by the first proxy) swaps the domain's configuration for a web
-            // one without this assembly's App.config, which 005 reads: start it now, then put a client one back.
+            // one without this assembly's App.config, which the data library reads: start it now, then put a client one back.
             RuntimeHelpers.RunClassConstructor(typeof(HttpRuntime).TypeHandle);
             typeof(ConfigurationManager).GetMethod("ChangeConfigurationSystem", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null,
                 new[] { Activator.CreateInstance(Type.GetType("System.Configuration.ClientConfigurationSystem, System.Configuration"), true) });
